@@ -1,0 +1,20 @@
+using DevExpress.Utils;
+using DevExpress.XtraEditors;
+using System.Windows.Forms;
+
+namespace EMRAgent.Common
+{
+    public static class MsgBox
+    {
+        /// <summary>
+        /// An icon of 0 shows the information icon; any other value shows the warning icon.
+        /// </summary>
+        public static void Show(this IWin32Window owner, string msg, string caption, int icon = 0)
+        {
+            XtraMessageBox.Show(owner, msg, caption
+                , MessageBoxButtons.OK
+                , icon == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Warning
+                , DefaultBoolean.True);
+        }
+    }
+}
