@@ -14,7 +14,7 @@ namespace EMRAgent.Common
         private readonly RichTextBox _richTextBox;
         private readonly IFormatProvider _formatProvider;
 
-        public LogMonitorSink(RichTextBox richTextBox, IFormatProvider formatProvider)
+        public LogMonitorSink(RichTextBox richTextBox, IFormatProvider formatProvider = null)
         {
             _richTextBox = richTextBox;
             _formatProvider = formatProvider;

@@ -9,10 +9,10 @@ namespace EMRAgent.Common
         /// <summary>
         /// An icon of 0 shows the information icon; any other value shows the warning icon.
         /// </summary>
-        public static void Show(this IWin32Window owner, string msg, string caption, int icon = 0)
+        public static void Show(this IWin32Window owner, string msg, string caption, MessageBoxButtons buttons = MessageBoxButtons.OK, int icon = 0)
         {
             XtraMessageBox.Show(owner, msg, caption
-                , MessageBoxButtons.OK
+                , buttons
                 , icon == 0 ? MessageBoxIcon.Information : MessageBoxIcon.Warning
                 , DefaultBoolean.True);
         }

@@ -189,7 +189,7 @@ namespace EMRAgent.Controllers
                 body.ADDRESS2 = EncryptionHp.Decrypt(body.ADDRESS2);
 
                 EMRHp eMR = new EMRHp();
-                ApiResponse resp = await eMR.AddNewPatient(body);
+                ApiResponse resp = await eMR.AddNewPatientFromToss(body);
                 await base.HttpContext.SendDataAsync(resp);
                 await APILog.ResLog(resp, base.HttpContext);
             }

@@ -1,5 +1,5 @@
 using EMRAgent.Common;
-using EMRAgent.Common.Configs;
+using static EMRAgent.Common.Configs;
 using EMRAgent.Controllers;
 using EMRAgent.DataAccess.TorveVo.Models;
 using EMRAgent.Helpers;

@@ -89,8 +89,8 @@ namespace EMRAgent.Forms
 			try
 			{
 				// This early return still reaches finally, which restarts the timer. Polling goes
-				// on, so a later switch away from NotUse takes effect on the next tick.
-				if (Configs.CRMService == EasyDeskService.NotUse)
+				// on, so a later switch away from None takes effect on the next tick.
+				if (Configs.CRMService == EasyDeskService.None)
 				{
 					return;
 				}
@@ -183,7 +183,7 @@ namespace EMRAgent.Forms
 
 			try
 			{
-				if (Configs.CRMService == EasyDeskService.NotUse)
+				if (Configs.CRMService == EasyDeskService.None)
 				{
 					return;
 				}
@@ -230,7 +230,7 @@ namespace EMRAgent.Forms
 					return;
 				}
 
-				if (Configs.CRMService == EasyDeskService.NotUse)
+				if (Configs.CRMService == EasyDeskService.None)
 				{
 					return;
 				}
@@ -280,7 +280,7 @@ namespace EMRAgent.Forms
 
 			// The watcher is started again only here, 8 s after startup, and only when the service
 			// is in use.
-			if (Configs.CRMService != EasyDeskService.NotUse)
+			if (Configs.CRMService != EasyDeskService.None)
 			{
 				RunApp(Path.Combine(Configs.AppPath, "EMRAgentWatcher.exe"));
 			}

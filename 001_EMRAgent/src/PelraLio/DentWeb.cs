@@ -4,7 +4,7 @@ using System.Data.SqlClient;
 using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
-using EMRAgent.Common.Configs;
+using static EMRAgent.Common.Configs;
 using EMRAgent.Controllers;
 using EMRAgent.DataAccess.DentWeb.Models;
 using EMRAgent.Helpers;
@@ -16,7 +16,7 @@ namespace EMRAgent.PelraLio
     [System.Reflection.Obfuscation(Feature = "encrypt strings;rename", ApplyToMembers = true)]
     class DentWeb : IPelraLio
     {
-        private readonly string connStr;
+        internal readonly string connStr;
         private readonly string 덴트웹EXE경로;
         public DentWeb()
         {
@@ -510,7 +510,7 @@ namespace EMRAgent.PelraLio
             HospitalTimeTable timeTable;
             try
             {
-                string hospIP = EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
+                string hospIP = global::EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? global::EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
                 timeTable = await GetHospitalTimeTable();
                 var hospTimeTable = timeTable;
 
@@ -527,7 +527,7 @@ namespace EMRAgent.PelraLio
                         HOSP_TEL = hosp.HOSP_TEL,
                         COMP_ID = hosp.COMP_ID,
                         HOSP_IP = hospIP,
-                        HOSP_PORT = EMRAgent.Common.Configs.EMRAgent.Port,
+                        HOSP_PORT = global::EMRAgent.Common.Configs.EMRAgent.Port,
                         HOSP_MEMO = hospTimeTable.HOLIDAY_NM,
                         HOSP_TIME_INFO = hospTimeTable
                     });
@@ -547,7 +547,7 @@ namespace EMRAgent.PelraLio
         {
             try
             {
-                string hospIP = EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
+                string hospIP = global::EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? global::EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
                 var timeTable = await GetHospitalTimeTable();
                 var hospTimeTable = timeTable;
 
@@ -563,7 +563,7 @@ namespace EMRAgent.PelraLio
                         HOSP_TEL = hosp.HOSP_TEL,
                         COMP_ID = hosp.COMP_ID,
                         HOSP_IP = hospIP,
-                        HOSP_PORT = EMRAgent.Common.Configs.EMRAgent.Port,
+                        HOSP_PORT = global::EMRAgent.Common.Configs.EMRAgent.Port,
                         HOSP_MEMO = hospTimeTable.HOLIDAY_NM,
                         HOSP_TIME_INFO = hospTimeTable
                     }).FirstOrDefault();
@@ -589,7 +589,7 @@ namespace EMRAgent.PelraLio
                     CEO_NM = dr["sz대표자이름"].ToString(),
                     HOSP_ADDR = dr["sz주소"].ToString(),
                     HOSP_TEL = dr["sz전화번호"].ToString(),
-                    COMP_ID = EMRAgent.Common.Configs.EMRProgram.ToString()
+                    COMP_ID = global::EMRAgent.Common.Configs.EMRProgram.ToString()
                 });
 
             return rtn;
@@ -2447,6 +2447,56 @@ namespace EMRAgent.PelraLio
                 Serilog.Log.Error(e.ToString());
             }
             return rtn;
+        }
+
+        /// <summary>
+        /// 신환접수: 등록되지 않은 환자는 덴트웹 예약(PtID 0)에 이름과 휴대폰번호로 올린다.
+        /// </summary>
+        public async Task<ApiResponse> AddNewPatient(ReqNewPatient reqBody)
+        {
+            try
+            {
+                DateTime now = DateTime.Now;
+                DateTime rsvDateTime = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0);
+                var hospTimeTable = await GetHospitalTimeTable(rsvDateTime.Date);
+
+                덴트웹예약 resv = new 덴트웹예약()
+                {
+                    Token = "YOUR_DENTWEB_TOKEN",
+                    ID = 1,
+                    RsvTime = rsvDateTime,
+                    PtID = 0,                       //미등록 환자
+                    Duration = (byte)InputHelper.GetNum(hospTimeTable.RSV_TERM, 10, 1000),
+                    RsvType = 0,                    //0 일반예약 1 직원예약  2 휴무
+                    Status = 0,                     //0 대기중 
+                    Doctor = 0,
+                    Content = "Mobile 신환",
+                    Memo = string.Empty,
+                    NewPatientName = reqBody.PAT_NM,
+                    NewPatientPhone = reqBody.PAT_HP
+                };
+
+                int Result = 덴트웹EXE실행("C", resv);
+
+                if (Result != 1)
+                    return ApiResponse.Exception("신환등록이 실패되었습니다.", "신환등록 실패");
+
+                return ApiResponse.Succ(await GetReservations(rsvDateTime.ToString("yyyyMMddHHmm"), rsvDateTime.ToString("yyyyMMddHHmm")));
+            }
+            catch (Exception e)
+            {
+                Serilog.Log.Error(e.ToString());
+                return ApiResponse.Error("신환등록 오류", e);
+            }
+        }
+
+        public async Task<ApiResponse> AddNewPatientFromToss(ReqNewPatient reqBody)
+        {
+            // Hyphens are removed on both sides, as for a Toss check-in.
+            if (reqBody.HOSP_CRN.Replace("-", "") != MyHospital.HOSP_CRN.Replace("-", ""))
+                return ApiResponse.Exception("사업자번호가 일치하지 않습니다.", "접수불가");
+
+            return await AddNewPatient(reqBody);
         }
     }
 }

@@ -6,7 +6,6 @@ using EMRAgent.DataAccess.OneClick.Models;
 using EMRAgent.Helpers;
 using EMRAgent.Interfaces;
 using EMRAgent.Models;
-using EMRAgentCommon.Models;
 using RestSharp;
 using Serilog;
 using System;
@@ -28,7 +27,7 @@ namespace EMRAgent.PelraLio
         private readonly string url;
         private readonly IDictionary<string, string> headers;
 
-        private readonly string connStr;
+        internal readonly string connStr;
 
         public OneClick()
         {
@@ -1551,7 +1550,7 @@ namespace EMRAgent.PelraLio
                 return ApiResponse.Error("예약정보조회 오류", ex);
             }
         }
-        private async Task<List<Reservation>> GetReservations(string startDate, string endDate, string dr_CD = null, string patID = null)
+        private async Task<List<Reservation>> GetReservations(string startDate, string endDate, string dr_CD = null, string patID = null, string rsvID = null)
         {
             List<SqlParameter> param = new List<SqlParameter>();
             var sql = @"SELECT
@@ -1586,6 +1585,12 @@ namespace EMRAgent.PelraLio
             {
                 sql = sql + " AND A.[pnt_uid] = @pID";
                 param.Add(new SqlParameter("@pID", patID));
+            }
+
+            if (!string.IsNullOrEmpty(rsvID))
+            {
+                sql += " AND A.[rsv_identify_uid] = @rsvID";
+                param.Add(new SqlParameter("@rsvID", rsvID));
             }
             sql += " order by A.[rsv_date] desc";
 
@@ -1749,8 +1754,12 @@ namespace EMRAgent.PelraLio
                     return ApiResponse.Exception<List<Reservation>>("이미 예약된 시간입니다.", "예약불가", reservation);
                 }
 
-                // The returned list is read back from the reservation table; nothing is written to
-                // it here.
+                if (!await PostReservation(reqBody, rsvGap + 1))
+                {
+                    return ApiResponse.Exception("예약 등록 작업이 실패하였습니다.", "예약실패", "");
+                }
+
+                // The returned list is read back from the reservation table after the write.
                 var results = await GetReservations(rsv_dt.ToString("yyyy-MM-dd HH:mm"), rsv_dt.ToString("yyyy-MM-dd HH:mm"), reqBody.DR_CD.ToString(), reqBody.PAT_ID);
                 return ApiResponse.Succ(results);
 
@@ -1767,7 +1776,7 @@ namespace EMRAgent.PelraLio
         /// </summary>
         /// <param name="reqBody"></param>
         /// <returns></returns>
-        private async Task<bool> PostReservation(ReqAddReservation reqBody)
+        private async Task<bool> PostReservation(ReqAddReservation reqBody, int rsvTerm)
         {
             bool rtn = false;
             var sql = @"INSERT INTO OneClickLog.dbo.TB_WORK_LOG(USER_ID, PNT_UID, DESCRIPTION, IP, WORK_DATE, DATA_KEY)
@@ -1780,6 +1789,15 @@ namespace EMRAgent.PelraLio
             var requestApi = new Reservation();
             sql = @"INSERT INTO OneClickLog.dbo.TB_WORK_LOG(USER_ID, PNT_UID, DESCRIPTION, IP, WORK_DATE, DATA_KEY)
                            VALUES('KIOSK', @PNT_UID, '[예약]예약 변경내역정보 저장', [dbo].[GET_HOST_INFO](), GETDATE(), '')";
+
+            sql = @"INSERT INTO [dbo].[TB_RESERVATION]([pnt_uid], [rsv_date], [doctor_uid], [rsv_treat_time])
+                           VALUES(@PNT_UID, @RSV_DATE, @DOCTOR_UID, @RSV_TREAT_TIME)";
+            rtn = await Program.emrSQL.ExecuteNonQueryAsync(sql, new SqlParameter[] {
+                new SqlParameter("@PNT_UID", reqBody.PAT_ID),
+                new SqlParameter("@RSV_DATE", DateTime.Parse(reqBody.REG_YMD + " " + reqBody.REG_TIME)),
+                new SqlParameter("@DOCTOR_UID", reqBody.DR_CD),
+                new SqlParameter("@RSV_TREAT_TIME", rsvTerm)
+            }) > 0;
 
             return rtn;
         }
@@ -1816,5 +1834,263 @@ namespace EMRAgent.PelraLio
             return (int)result > 0;
         }
 
+        /// <summary>
+        /// 토스 신환접수
+        /// </summary>
+        public async Task<ApiResponse> AddNewPatientFromToss(ReqNewPatient reqBody)
+        {
+            // Registration is refused when the request's business number differs from this
+            // clinic's, ignoring dashes, as for a Toss check-in.
+            if (reqBody.HOSP_CRN.Replace("-", "") != Configs.MyHospital.HOSP_CRN.Replace("-", ""))
+            {
+                return ApiResponse.Exception("사업자번호가 일치하지 않습니다.", "접수불가", "");
+            }
+
+            return await AddNewPatient(reqBody);
+        }
+
+        /// <summary>
+        /// 예약변경
+        /// </summary>
+        public async Task<ApiResponse> UpdateReservation(ReqAddReservation reqBody)
+        {
+            try
+            {
+                var doctors = await GetDoctors(reqBody.DR_CD);
+                if (doctors == null || doctors.Any() == false)
+                {
+                    return ApiResponse.Exception("의사코드가 유효하지 않습니다.", "알림", "");
+                }
+
+                DateTime rsvDate    = DateTimeHelper.GetDate(reqBody.REG_YMD);
+                var hospTimeTable   = await GetHospitalTimeTable(rsvDate);
+                var rsvGap          = (InputHelper.GetNum(hospTimeTable.RSV_TERM, 1, 1000) - 1);
+                if (string.IsNullOrEmpty(hospTimeTable.HOSP_OPEN_TM))
+                {
+                    return ApiResponse.Exception("진료시간설정 정보 초기화 오류", "알림", "");
+                }
+
+                if (hospTimeTable.HOLIDAY_YN == "Y")
+                {
+                    return ApiResponse.Exception($"[{hospTimeTable.HOLIDAY_NM}] {rsvDate.ToString("yyyy년 MM월 dd일")}은 예약할 수 없습니다.", "예약변경 불가", "");
+                }
+
+                TimeSpan rsvTime    = TimeSpan.Parse(reqBody.REG_TIME);
+                TimeSpan rsvTimeEnd = rsvTime.Add(TimeSpan.FromMinutes(rsvGap));
+                var sStart          = TimeSpan.Parse(hospTimeTable.RSV_OPEN_TM);
+                var sEnd            = TimeSpan.Parse(hospTimeTable.RSV_CLOSE_TM);
+                if (rsvTime < sStart || rsvTime > sEnd)
+                {
+                    return ApiResponse.Exception($"진료시간이 아닙니다. 진료시간은 {sStart.ToString(@"hh\:mm")}부터 {sEnd.ToString(@"hh\:mm")}까지입니다.", "예약변경 불가", "");
+                }
+
+                if (hospTimeTable.LUNCH_YN == "Y")
+                {
+                    var lunchStart = TimeSpan.Parse(hospTimeTable.LUNCH_STM);
+                    var lunchEnd   = TimeSpan.Parse(hospTimeTable.LUNCH_ETM);
+                    if (rsvTime >= lunchStart && rsvTime <= lunchEnd)
+                    {
+                        return ApiResponse.Exception("점심시간은 예약할 수 없는 예약시간 입니다.", "예약변경 불가", "");
+                    }
+                }
+
+                if (hospTimeTable.DINNER_YN == "Y")
+                {
+                    var dinnerStart = TimeSpan.Parse(hospTimeTable.DINNER_STM);
+                    var dinnerEnd   = TimeSpan.Parse(hospTimeTable.DINNER_ETM);
+                    if (rsvTime >= dinnerStart && rsvTime <= dinnerEnd)
+                    {
+                        return ApiResponse.Exception("저녁시간은 예약할 수 없는 예약시간 입니다.", "예약변경 불가", "");
+                    }
+                }
+
+                var docHolidays = await GetDoctorHolidays(rsvDate.ToString("yyyy-MM-dd"), rsvDate.ToString("yyyy-MM-dd"), reqBody.DR_CD);
+                foreach (var docHoliday in docHolidays.OrderBy(x => x.offday_div_cd).ToList())
+                {
+                    if (docHoliday.offday_div_cd <= 2)
+                    {
+                        return ApiResponse.Exception($"진료의사의 {docHoliday.offday_div_nm}입니다.", "예약변경 불가", "");
+                    }
+
+                    var start = TimeSpan.Parse(docHoliday.begin_time);
+                    var end   = TimeSpan.Parse(docHoliday.end_time);
+                    if ((start <= rsvTimeEnd) && (end >= rsvTime))
+                    {
+                        return ApiResponse.Exception($"담당 의사의 개인 일정 중입니다.[{docHoliday.ToString()}]", "예약변경 불가", "");
+                    }
+                }
+
+                DateTime rsv_dt = DateTime.Parse(reqBody.REG_YMD + " " + reqBody.REG_TIME);
+                if (DateTime.Now > rsv_dt)
+                {
+                    return ApiResponse.Exception("예약일시는 과거시점으로 수정이 불가능 합니다.", "예약변경 불가", "");
+                }
+
+                int.Parse(reqBody.PAT_ID);
+
+                // The reservation must exist; a change to the time it already has is refused.
+                var reservation = await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID);
+                if (reservation.Any() == false)
+                {
+                    return ApiResponse.Exception("예약이 삭제되었거나 유효하지않은 예약입니다.", "예약변경 불가", "");
+                }
+                if (reservation.Any(x => x.REG_YMD == reqBody.REG_YMD && x.REG_TIME == reqBody.REG_TIME))
+                {
+                    return ApiResponse.Exception<List<Reservation>>($"이미 {reqBody.REG_TIME.Replace(":", "시")}분에 예약이 되어 있습니다.", "예약변경 불가", reservation);
+                }
+
+                if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, reqBody.DR_CD))
+                {
+                    return ApiResponse.Exception("이미 예약된 시간입니다.", "예약변경 불가", "");
+                }
+
+                var sql = @"UPDATE [dbo].[TB_RESERVATION]
+                               SET [rsv_date] = @RSV_DATE, [doctor_uid] = @DOCTOR_UID, [rsv_treat_time] = @RSV_TREAT_TIME
+                             WHERE [rsv_identify_uid] = @RSV_ID";
+                var updated = await Program.emrSQL.ExecuteNonQueryAsync(sql, new SqlParameter[] {
+                    new SqlParameter("@RSV_DATE", rsv_dt),
+                    new SqlParameter("@DOCTOR_UID", reqBody.DR_CD),
+                    new SqlParameter("@RSV_TREAT_TIME", rsvGap + 1),
+                    new SqlParameter("@RSV_ID", reqBody.RSV_ID)
+                });
+                if (updated == 0)
+                {
+                    return ApiResponse.Exception("예약 변경 작업이 실패하였습니다.", "예약실패", "");
+                }
+
+                return ApiResponse.Succ(await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.ToString());
+                return ApiResponse.Error("예약변경 오류", ex);
+            }
+        }
+
+        /// <summary>
+        /// 예약취소
+        /// </summary>
+        public async Task<ApiResponse> DeleteReservation(ReqAddReservation reqBody)
+        {
+            try
+            {
+                DateTime rsvDate = DateTimeHelper.GetDate(reqBody.REG_YMD);
+                DateTime rsv_dt  = DateTime.Parse(reqBody.REG_YMD + " " + reqBody.REG_TIME);
+                if (DateTime.Now > rsv_dt)
+                {
+                    return ApiResponse.Exception("과거시점의 예약자료는 삭제가 불가능 합니다.", "예약삭제 불가", "");
+                }
+
+                int.Parse(reqBody.PAT_ID);
+
+                var reservation = await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID);
+                if (reservation.Any() == false)
+                {
+                    return ApiResponse.Exception("예약이 삭제되었거나 유효하지않은 예약입니다.", "예약삭제 불가", "");
+                }
+
+                var sql = @"DELETE FROM [dbo].[TB_RESERVATION] WHERE [rsv_identify_uid] = @RSV_ID";
+                var deleted = await Program.emrSQL.ExecuteNonQueryAsync(sql, new SqlParameter[] {
+                    new SqlParameter("@RSV_ID", reqBody.RSV_ID)
+                });
+                if (deleted == 0)
+                {
+                    return ApiResponse.Exception("예약 삭제 작업이 실패하였습니다.", "예약실패", "");
+                }
+
+                // The reply lists that doctor's remaining reservations for the whole day.
+                return ApiResponse.Succ(await GetReservations(rsvDate.ToString("yyyy-MM-dd"), rsvDate.ToString("yyyy-MM-dd"), reqBody.DR_CD));
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.ToString());
+                return ApiResponse.Error("예약삭제 오류", ex);
+            }
+        }
+
+        /// <summary>
+        /// 실시간 대기환자 조회
+        /// </summary>
+        public async Task<ApiResponse> GetWaitingPati(ReqWaitingPati reqBody)
+        {
+            try
+            {
+                // Only accepts the clinic ID of this clinic's open hospital row.
+                var hospital = await GetHospitalAsync();
+                if (hospital == null || hospital.HOSP_ID != reqBody.HOSP_ID)
+                {
+                    return ApiResponse.Exception("요양기관번호가 유효하지 않습니다.", "알림", "");
+                }
+
+                var rtn = await GetAcceptWaitList(hospital.HOSP_ID);
+                if (rtn.WaitingPatiList == null || rtn.WaitingPatiList.Any() == false)
+                {
+                    return ApiResponse.Empty("데이터가 존재하지 않습니다.", "알림");
+                }
+
+                return ApiResponse.Succ(rtn);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.ToString());
+                return ApiResponse.Exception("오류가 발생했습니다.", "알림", "");
+            }
+        }
+
+        public async Task<WaitingPatients> GetWaitingPatients()
+        {
+            var rtn = new WaitingPatients();
+            try
+            {
+                // Without a configured clinic ID an empty list is returned; errors are logged and
+                // also give an empty list.
+                if (string.IsNullOrEmpty(Configs.MyHospital.HOSP_ID))
+                    return rtn;
+
+                rtn = await GetAcceptWaitList(Configs.MyHospital.HOSP_ID);
+            }
+            catch (Exception ex)
+            {
+                Log.Error(ex.ToString());
+            }
+            return rtn;
+        }
+
+        /// <summary>
+        /// 오늘 접수된 환자 목록 (접수시각 순)
+        /// </summary>
+        private async Task<WaitingPatients> GetAcceptWaitList(string hosp_ID)
+        {
+            var accepts     = await GetAccepts(null, DateTime.Today, DateTime.Today.AddDays(1).AddSeconds(-1));
+            var doctors     = await GetDoctors();
+            var departments = await GetDepartment();
+
+            int seq = 0;
+            var waitingList = (from accept in accepts
+                               join doctor in doctors on accept.DoctorId equals doctor.DR_CD into doctorGroup
+                               from doctor in doctorGroup.DefaultIfEmpty()
+                               join dept in departments on doctor?.DEPT_CD equals dept.Id.ToString() into deptGroup
+                               from dept in deptGroup.DefaultIfEmpty()
+                               orderby accept.AcceptDate
+                               select new WaitingPati(
+                                   ++seq,
+                                   dept?.Id.ToString() ?? string.Empty,
+                                   dept?.Name,
+                                   accept.AcceptStatus?.ToString(),
+                                   accept.DoctorName,
+                                   accept.AcceptDate.ToString("HH:mm:ss"),
+                                   accept.PatientId,
+                                   accept.PatientName,
+                                   string.Empty,
+                                   accept.BirthDate?.ToString("yyyy-MM-dd"),
+                                   DateTimeHelper.CalculateAge(accept.BirthDate?.ToString("yyyyMMdd")),
+                                   accept.Remark)).ToList();
+
+            return new WaitingPatients
+            {
+                hospId = hosp_ID,
+                WaitingPatiList = waitingList
+            };
+        }
     }
 }

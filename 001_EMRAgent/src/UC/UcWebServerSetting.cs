@@ -345,9 +345,8 @@ namespace EMRAgent.UC
                 return;
             }
 
-            // Reads the port without the range, which is safe only because the check above has
-            // just passed.
-            FirewallHp.AddFirewallRule(InputHelper.GetNum(txtServerPort.Text));
+            // Reads the port with the same range as the check above, which has just passed.
+            FirewallHp.AddFirewallRule(InputHelper.GetNum(txtServerPort.Text, 49152, 65535));
 
         }
 

@@ -1,4 +1,4 @@
-using EMRAgent.Common.Configs;
+using static EMRAgent.Common.Configs;
 using Newtonsoft.Json;
 
 namespace EMRAgent.DataAccess.OneClick.Models

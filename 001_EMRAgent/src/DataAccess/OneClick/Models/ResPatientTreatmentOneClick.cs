@@ -187,7 +187,7 @@ namespace EMRAgent.DataAccess.OneClick.Models
         {
             // Total pages are receipt count plus prescription count, e.g. "2" and "1" give 3; how
             // a blank or non-numeric count converts is left to InputHelper.GetNum.
-            return InputHelper.GetNum(rcptcnt) + InputHelper.GetNum(prescnt);
+            return InputHelper.GetNum(rcptcnt, 0) + InputHelper.GetNum(prescnt, 0);
         }
 
     }
