@@ -102,9 +102,10 @@ namespace EMRAgent.Common
             };
 
             CRMService = ini.Get("Hosptal", "CRMService", "").GetEnum<EasyDeskService>();
-            // The CRM host URL is chosen by the HostSettings constructor from the service value;
-            // no port is set.
+            // The CRM host URL is chosen by the HostSettings constructor from the service value,
+            // unless the ini's CRMServer IP names another address; no port is set.
             CRMServer = new HostSettings(CRMService);
+            CRMServer.IP = ini.Get("CRMServer", "IP", CRMServer.IP);
             
 
             // Each interval is limited to 0..300 and 0 falls back to its default, so the values
