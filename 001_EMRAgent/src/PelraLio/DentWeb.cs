@@ -1106,7 +1106,7 @@ namespace EMRAgent.PelraLio
             }
 
 
-            var rtn = await GetAcceptList(patID, DateTimeHelper.CastDate(startDateString, true), DateTimeHelper.CastDate(endDateString), acceptStatus);
+            var rtn = await GetAcceptList(patID, DateTimeHelper.CastDate(startDateString, true), DateTimeHelper.CastDate(endDateString, false), acceptStatus);
             if (rtn == null || !rtn.Any())
                 return new List<VisitList>();
             return rtn;
@@ -1745,8 +1745,8 @@ namespace EMRAgent.PelraLio
                             else
                             {
                                 //개인휴가인 경우만 체크함.
-                                var holidayStart = TimeSpan.ParseExact(docHoliday.sz시작시각.Insert(2, ":"), "HH:mm", null);
-                                var holidayEnd = TimeSpan.ParseExact(docHoliday.sz종료시각.Insert(2, ":"), "HH:mm", null);
+                                var holidayStart = TimeSpan.ParseExact(docHoliday.sz시작시각.Insert(2, ":"), @"hh\:mm", null);
+                                var holidayEnd = TimeSpan.ParseExact(docHoliday.sz종료시각.Insert(2, ":"), @"hh\:mm", null);
                                 timeScheduleMaster.ForEach(x =>
                                 {
                                     var curStarT = TimeSpan.Parse(x.TRSTART_TM);

@@ -1819,10 +1819,10 @@ namespace EMRAgent.PelraLio
                         WHERE AA.StartTM <= @rsvTimeEnd
                         AND   AA.EndTM >= @rsvTime";
 
-            // rsvDate is passed as yyyyMMdd and matched with LIKE against rsv_date, so matching
-            // depends on how the server converts the stored date to text.
+            // rsvDate is passed as yyyy-MM-dd and matched with LIKE against rsv_date as text
+            // (yyyy-MM-dd HH:mm:ss).
             var auth_param = new SqlParameter[] {
-                new SqlParameter("@rsvDate", rsvDate.ToString("yyyyMMdd")),
+                new SqlParameter("@rsvDate", rsvDate.ToString("yyyy-MM-dd")),
                 new SqlParameter("@dr_cd", dr_cd),
                 new SqlParameter("@rsvTimeEnd", rsvTimeEnd.ToString(@"hh\:mm")),
                 new SqlParameter("@rsvTime", rsvTime.ToString(@"hh\:mm"))
@@ -1929,7 +1929,7 @@ namespace EMRAgent.PelraLio
                 int.Parse(reqBody.PAT_ID);
 
                 // The reservation must exist; a change to the time it already has is refused.
-                var reservation = await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID);
+                var reservation = await GetReservations("1900-01-01", "2999-12-31", null, null, reqBody.RSV_ID);
                 if (reservation.Any() == false)
                 {
                     return ApiResponse.Exception("예약이 삭제되었거나 유효하지않은 예약입니다.", "예약변경 불가", "");
@@ -1958,7 +1958,7 @@ namespace EMRAgent.PelraLio
                     return ApiResponse.Exception("예약 변경 작업이 실패하였습니다.", "예약실패", "");
                 }
 
-                return ApiResponse.Succ(await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID));
+                return ApiResponse.Succ(await GetReservations("1900-01-01", "2999-12-31", null, null, reqBody.RSV_ID));
             }
             catch (Exception ex)
             {
@@ -1983,7 +1983,7 @@ namespace EMRAgent.PelraLio
 
                 int.Parse(reqBody.PAT_ID);
 
-                var reservation = await GetReservations("1900-01-01", "9999-12-31", null, null, reqBody.RSV_ID);
+                var reservation = await GetReservations("1900-01-01", "2999-12-31", null, null, reqBody.RSV_ID);
                 if (reservation.Any() == false)
                 {
                     return ApiResponse.Exception("예약이 삭제되었거나 유효하지않은 예약입니다.", "예약삭제 불가", "");
