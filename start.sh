@@ -10,8 +10,10 @@ out=001_EMRAgent/bin/Debug/net48
 
 dotnet build EMRAgent.sln -nologo -v q
 bash stubs/NHIS/build.sh "$out" >/dev/null
-# DentWeb.cs runs "C:\Program Files (x86)\DentWeb\DentWebMedia.exe": on Linux one file name in the start folder.
+# DentWeb.cs checks "C:\Program Files (x86)\DentWeb\DentWebMedia.exe" as one file name in the start
+# folder, and Mono starts it as /Program Files (x86)/DentWeb/DentWebMedia.exe.
 ln -sf "$root/stubs/DentWebMedia/bin/Debug/net48/DentWebMedia.exe" "$out/C:\\Program Files (x86)\\DentWeb\\DentWebMedia.exe"
+mkdir -p "/Program Files (x86)" && ln -sfn "$root/stubs/DentWebMedia/bin/Debug/net48" "/Program Files (x86)/DentWeb"
 export PATH="$root/stubs/netsh:$PATH"
 
 case "${1:-}" in

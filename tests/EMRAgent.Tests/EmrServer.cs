@@ -24,10 +24,12 @@ namespace EMRAgent.Tests
             WaitForPort(1436);
             WaitForPort(8081);
 
-            // DentWeb.cs runs "C:\Program Files (x86)\DentWeb\DentWebMedia.exe"; on Linux that is one
-            // file name in the current folder.
-            File.Copy(Path.Combine(Root, "stubs", "DentWebMedia", "bin", "Debug", "net48", "DentWebMedia.exe"),
-                      "C:\\Program Files (x86)\\DentWeb\\DentWebMedia.exe", true);
+            // DentWeb.cs checks "C:\Program Files (x86)\DentWeb\DentWebMedia.exe" as one file name in
+            // the current folder, and Mono starts it as /Program Files (x86)/DentWeb/DentWebMedia.exe.
+            var from = Path.Combine(Root, "stubs", "DentWebMedia", "bin", "Debug", "net48");
+            File.Copy(Path.Combine(from, "DentWebMedia.exe"), "C:\\Program Files (x86)\\DentWeb\\DentWebMedia.exe", true);
+            Directory.CreateDirectory("/Program Files (x86)");
+            Process.Start("ln", $"-sfn \"{from}\" \"/Program Files (x86)/DentWeb\"").WaitForExit();
         }
 
         /// <summary>
@@ -68,6 +70,8 @@ namespace EMRAgent.Tests
         {
             process.Kill();
             process.WaitForExit();
+            // Pooled connections to this server are dead now.
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
             try { Directory.Delete(DataDir, true); } catch (IOException) { }
         }
     }

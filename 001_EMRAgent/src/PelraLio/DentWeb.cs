@@ -230,7 +230,8 @@ namespace EMRAgent.PelraLio
                     // Blocks the calling thread until the executable exits; there is no timeout.
                     p.WaitForExit();
 
-                    return p.ExitCode;
+                    // Outside Windows an exit code is one byte, so -13 arrives as 243.
+                    return (sbyte)p.ExitCode;
                 }
             }
             catch
