@@ -100,7 +100,25 @@ namespace EmbedIO
         public static async Task<T> GetRequestDataAsync<T>(this IHttpContext context)
         {
             var body = await HttpContextImpl.Of(context).ReadBodyAsync().ConfigureAwait(false);
-            return string.IsNullOrWhiteSpace(body) ? default(T) : JsonConvert.DeserializeObject<T>(body);
+            return string.IsNullOrWhiteSpace(body) ? default(T) : JsonConvert.DeserializeObject<T>(body, RequestJson);
+        }
+
+        /// <summary>Request bodies fill a new object property by property, also for a type whose
+        /// constructors all take arguments (it is then created without running one).</summary>
+        private static readonly JsonSerializerSettings RequestJson = new JsonSerializerSettings { ContractResolver = new PropertyFillResolver() };
+
+        private sealed class PropertyFillResolver : Newtonsoft.Json.Serialization.DefaultContractResolver
+        {
+            protected override Newtonsoft.Json.Serialization.JsonObjectContract CreateObjectContract(Type objectType)
+            {
+                var contract = base.CreateObjectContract(objectType);
+                if (contract.DefaultCreator == null && !objectType.IsValueType && !objectType.IsAbstract)
+                {
+                    contract.DefaultCreator = () => System.Runtime.Serialization.FormatterServices.GetUninitializedObject(objectType);
+                    contract.OverrideCreator = null;
+                }
+                return contract;
+            }
         }
 
         public static NameValueCollection GetRequestQueryData(this IHttpContext context)
