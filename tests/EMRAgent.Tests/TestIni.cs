@@ -10,7 +10,7 @@ namespace EMRAgent.Tests
 {
     /// <summary>
     /// Writes the program's EMRAgent.ini beside the test assembly and reloads Configs from it.
-    /// Each entry is "Section:Key=Value".
+    /// Each entry is "Section:Key=Value"; a later entry of the same key wins.
     /// </summary>
     public static class TestIni
     {
@@ -19,6 +19,7 @@ namespace EMRAgent.Tests
         public static void Load(params string[] entries)
         {
             var lines = entries
+                .GroupBy(e => e.Substring(0, e.IndexOf('='))).Select(g => g.Last())
                 .Select(e => new { Section = e.Substring(0, e.IndexOf(':')), Entry = e.Substring(e.IndexOf(':') + 1) })
                 .GroupBy(e => e.Section)
                 .SelectMany(g => new[] { $"[{g.Key}]" }.Concat(g.Select(e => e.Entry)));
