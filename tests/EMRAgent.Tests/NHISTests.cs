@@ -1,12 +1,15 @@
 using System;
 using System.IO;
+using System.Net.Http;
+using System.Threading.Tasks;
+using EMRAgent.Common;
 using EMRAgent.Helpers;
 using EMRAgentCommon.Helpers;
 using Xunit;
 
 namespace EMRAgent.Tests
 {
-    public class NHISTests : IDisposable
+    public class NHISTests : IClassFixture<EmrServer>, IDisposable
     {
         private static readonly string Proxy = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ClientProxy", "ClientProxy.exe");
 
@@ -32,6 +35,21 @@ namespace EMRAgent.Tests
         {
             TestIni.Load("NHISLink:XecureProxyClientPath=" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NoProxy", "NoProxy.exe"));
             Assert.Null(new NHISLinkageHp("31600123").QRCodeVerification("QR-TEST-0001"));
+        }
+
+        [Fact]
+        public async Task DentWebChecksInThePatientAQrCodeBelongsTo()
+        {
+            EmrServer.LoadIni("Dentweb", "NHISLink:XecureProxyClientPath=" + Proxy);
+            Program.emrSQL = new SQLHp();
+            Configs.MyHospital = await new EMRHp().GetHospitalAsync();
+            using (new AgentApi())
+            {
+                var body = new { PAT_ID = EncryptionHp.Encrypt("QR-TEST-0004"), ID_GB = "QR", HOSP_CRN = "123-45-67890" };
+                Assert.Equal("OK", (await AgentApi.Call(HttpMethod.Post, "Patient/AddRetreatmentFromToss", body)).Reply.RESULT);
+                // Patient 4 (resident number 0102284567890) is now checked in today.
+                Assert.Equal("중복접수", (await AgentApi.Call(HttpMethod.Post, "Patient/AddRetreatmentFromToss", body)).Reply.TITLE);
+            }
         }
 
         public void Dispose()
