@@ -182,6 +182,12 @@ namespace DevExpress.XtraEditors
                 TextAlign = Appearance.TextOptions.ToContentAlignment(ContentAlignment.TopLeft);
             }
         }
+
+        /// <summary>Mono draws no text in a label not taller than one line of its font.</summary>
+        protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified)
+        {
+            base.SetBoundsCore(x, y, width, AutoSize ? height : Math.Max(height, Font.Height + 2), specified);
+        }
     }
 
     public class SimpleButtonImageOptions : ImageOptions

@@ -22,11 +22,11 @@ namespace EMRAgent.Helpers
             Program.ucMonitor = new UcMonitor { Dock = DockStyle.Fill };                             // 모니터
             Program.ucCIDSetting = new UcCIDSetting { Dock = DockStyle.Fill };
 
-            // 3) 메인폼 초기화
-            Program.mainForm = new MainForm();
-
-            // 4) Serilog 설정
+            // 3) Serilog 설정 (MainForm이 만들어지며 하는 업데이트 확인도 기록되도록 먼저)
             InitializeSerilog();
+
+            // 4) 메인폼 초기화
+            Program.mainForm = new MainForm();
         }
 
         /// <summary>
@@ -35,8 +35,8 @@ namespace EMRAgent.Helpers
         /// <param name="appName"></param>
         private static void InitializeSerilog(string appName = "EMRAgent")
         {
-            // Serilog is set up last, so anything logged while configs load or MainForm is
-            // constructed goes to the default logger, not these files.
+            // Serilog is set up after the configs load, so anything logged while they load goes to
+            // the default logger, not these files.
             string appPath = Configs.AppPath;
             string logPath = Path.Combine(appPath, $"Logs\\{appName}\\App_Log\\app.log");
             string logApiPath = Path.Combine(appPath, $"Logs\\{appName}\\API_Log\\api.log");

@@ -47,7 +47,8 @@ namespace EMRAgentCommon.Helpers
                 lines.Add($"[{section}]");
                 lines.Add(entry);
             }
-            File.WriteAllLines(_path, lines, Encoding.Default);
+            // Written without a byte order mark, as Windows profile files are.
+            File.WriteAllBytes(_path, Encoding.Default.GetBytes(string.Join(Environment.NewLine, lines) + Environment.NewLine));
         }
 
         /// <summary>
