@@ -39,50 +39,46 @@ namespace EMRAgent.Helpers
             return ExecReader(proc, CommandType.StoredProcedure, read, parameters);
         }
 
-        public async Task ExecuteProc(string proc, SqlParameter[] parameters)
+        public Task ExecuteProc(string proc, SqlParameter[] parameters)
         {
-            using (var conn = new SqlConnection(connStr))
-            using (var cmd = CreateCommand(conn, proc, CommandType.StoredProcedure, parameters))
-            {
-                await conn.OpenAsync();
-                await cmd.ExecuteNonQueryAsync();
-            }
+            return Run(proc, CommandType.StoredProcedure, parameters, cmd => cmd.ExecuteNonQueryAsync());
         }
 
-        public async Task<int> ExecuteNonQueryAsync(string sql, SqlParameter[] parameters)
+        public Task<int> ExecuteNonQueryAsync(string sql, SqlParameter[] parameters)
         {
-            using (var conn = new SqlConnection(connStr))
-            using (var cmd = CreateCommand(conn, sql, CommandType.Text, parameters))
-            {
-                await conn.OpenAsync();
-                return await cmd.ExecuteNonQueryAsync();
-            }
+            return Run(sql, CommandType.Text, parameters, cmd => cmd.ExecuteNonQueryAsync());
         }
 
-        public async Task<object> ExecuteScalarAsync(string sql, SqlParameter[] parameters)
+        public Task<object> ExecuteScalarAsync(string sql, SqlParameter[] parameters)
         {
-            using (var conn = new SqlConnection(connStr))
-            using (var cmd = CreateCommand(conn, sql, CommandType.Text, parameters))
-            {
-                await conn.OpenAsync();
-                return await cmd.ExecuteScalarAsync();
-            }
+            return Run(sql, CommandType.Text, parameters, cmd => cmd.ExecuteScalarAsync());
         }
 
-        private async Task<List<T>> ExecReader<T>(string sql, CommandType type, Func<SqlDataReader, T> read, SqlParameter[] parameters)
+        private Task<List<T>> ExecReader<T>(string sql, CommandType type, Func<SqlDataReader, T> read, SqlParameter[] parameters)
         {
-            var rtn = new List<T>();
-            using (var conn = new SqlConnection(connStr))
-            using (var cmd = CreateCommand(conn, sql, type, parameters))
+            return Run(sql, type, parameters, async cmd =>
             {
-                await conn.OpenAsync();
+                var rtn = new List<T>();
                 using (var dr = await cmd.ExecuteReaderAsync())
                 {
                     while (await dr.ReadAsync())
                         rtn.Add(read(dr));
                 }
+                return rtn;
+            });
+        }
+
+        /// <summary>
+        /// 연결을 열고 명령을 실행한 뒤 닫는다.
+        /// </summary>
+        private async Task<T> Run<T>(string sql, CommandType type, SqlParameter[] parameters, Func<SqlCommand, Task<T>> execute)
+        {
+            using (var conn = new SqlConnection(connStr))
+            using (var cmd = CreateCommand(conn, sql, type, parameters))
+            {
+                await conn.OpenAsync();
+                return await execute(cmd);
             }
-            return rtn;
         }
 
         private static SqlCommand CreateCommand(SqlConnection conn, string sql, CommandType type, SqlParameter[] parameters)
