@@ -1,7 +1,7 @@
 // Stand-in for DentWeb's DentWebMedia.exe, written for this project from how the program calls it
 // (PelraLio/DentWeb.cs): it checks a patient in or writes a reservation in the DentWeb database
 // (the SQL Server stand-in of stubs/EMRServer) and reports the result as its exit code.
-//   DentWebMedia.exe Accept ID|SSN|PHONE|CHART <value>
+//   DentWebMedia.exe Accept ID|SSN|PHONE <value>
 //   DentWebMedia.exe Reserve C|U|D "<json file>"
 // Exit codes: 1 done, 2 already checked in today, -1 database not reachable, -10 wrong number of
 // arguments, -11 unknown second argument, -12 bad third argument, -13 no such patient/reservation.
@@ -51,7 +51,6 @@ static class Program
             case "ID": where = "n환자ID = @v"; if (digits != value || digits.Length == 0) return -12; break;
             case "SSN": where = "sz주민번호 = @v"; if (digits.Length != 13) return -12; value = digits; break;
             case "PHONE": where = "REPLACE(sz휴대폰번호, '-', '') = @v"; if (digits.Length < 10 || digits.Length > 11) return -12; value = digits; break;
-            case "CHART": where = "sz차트번호 = @v"; if (value.Length == 0) return -12; break;
             default: return -11;
         }
 

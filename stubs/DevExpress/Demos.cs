@@ -99,11 +99,6 @@ namespace DevExpress.DXperience.Demos
     {
         private static readonly List<ModuleInfo> items = new List<ModuleInfo>();
 
-        public static int Count
-        {
-            get { lock (items) { return items.Count; } }
-        }
-
         /// <summary>The module with this name, or null.</summary>
         public static ModuleInfo GetItem(string name)
         {

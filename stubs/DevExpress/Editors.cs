@@ -14,50 +14,27 @@ namespace DevExpress.XtraEditors
 {
     public enum ImageLocation
     {
-        Default,
-        TopLeft,
-        TopCenter,
-        TopRight,
-        MiddleLeft,
-        MiddleCenter,
-        MiddleRight,
-        BottomLeft,
-        BottomCenter,
-        BottomRight
+        MiddleCenter
     }
 
     public enum ImageAlignToText
     {
-        None,
-        LeftCenter,
-        RightCenter,
-        TopCenter,
-        BottomCenter
+        LeftCenter
     }
 
     public enum LabelAutoSizeMode
     {
         Default,
-        None,
-        Horizontal,
-        Vertical
+        None
     }
 
     internal static class BorderMap
     {
         public static BorderStyle ToWinForms(BorderStyles style, BorderStyle whenDefault)
         {
-            switch (style)
-            {
-                case BorderStyles.NoBorder:
-                    return BorderStyle.None;
-                case BorderStyles.Style3D:
-                    return BorderStyle.Fixed3D;
-                case BorderStyles.Default:
-                    return whenDefault;
-                default:
-                    return BorderStyle.FixedSingle;
-            }
+            return style == BorderStyles.NoBorder ? BorderStyle.None
+                : style == BorderStyles.Default ? whenDefault
+                : BorderStyle.FixedSingle;
         }
     }
 
@@ -190,29 +167,14 @@ namespace DevExpress.XtraEditors
         }
     }
 
+    /// <summary>The image is always drawn before the text; the placement settings are kept only.</summary>
     public class SimpleButtonImageOptions : ImageOptions
     {
-        private ImageAlignToText imageToTextAlignment;
-        private int imageToTextIndent = -1;
-        private ImageLocation location;
+        public ImageAlignToText ImageToTextAlignment { get; set; }
 
-        public ImageAlignToText ImageToTextAlignment
-        {
-            get { return imageToTextAlignment; }
-            set { imageToTextAlignment = value; OnChanged(); }
-        }
+        public int ImageToTextIndent { get; set; }
 
-        public int ImageToTextIndent
-        {
-            get { return imageToTextIndent; }
-            set { imageToTextIndent = value; OnChanged(); }
-        }
-
-        public ImageLocation Location
-        {
-            get { return location; }
-            set { location = value; OnChanged(); }
-        }
+        public ImageLocation Location { get; set; }
     }
 
     /// <summary>A Button; ImageOptions.Image is shown beside the text.</summary>
@@ -250,7 +212,7 @@ namespace DevExpress.XtraEditors
             set
             {
                 buttonStyle = value;
-                FlatStyle = value == BorderStyles.Default || value == BorderStyles.Style3D ? FlatStyle.Standard : FlatStyle.Flat;
+                FlatStyle = value == BorderStyles.Default ? FlatStyle.Standard : FlatStyle.Flat;
                 if (FlatStyle == FlatStyle.Flat)
                 {
                     FlatAppearance.BorderColor = Color.FromArgb(171, 171, 171);
@@ -280,28 +242,11 @@ namespace DevExpress.XtraEditors
             {
                 Image = image;
             }
-            if (image == null)
+            if (image != null)
             {
-                return;
+                TextImageRelation = TextImageRelation.ImageBeforeText;
+                ImageAlign = TextAlign;
             }
-
-            switch (ImageOptions.ImageToTextAlignment)
-            {
-                case ImageAlignToText.RightCenter:
-                    TextImageRelation = TextImageRelation.TextBeforeImage;
-                    break;
-                case ImageAlignToText.TopCenter:
-                    TextImageRelation = TextImageRelation.ImageAboveText;
-                    break;
-                case ImageAlignToText.BottomCenter:
-                    TextImageRelation = TextImageRelation.TextAboveImage;
-                    break;
-                default:
-                    TextImageRelation = TextImageRelation.ImageBeforeText;
-                    break;
-            }
-
-            ImageAlign = TextAlign;
         }
     }
 
@@ -343,8 +288,8 @@ namespace DevExpress.XtraEditors
     }
 
     /// <summary>
-    /// A drop-down list. Properties.Items holds any objects (shown by ToString); both SelectedIndexChanged
-    /// and Properties.SelectedIndexChanged are raised, with this editor as sender, when the selection changes.
+    /// A drop-down list. Properties.Items holds any objects (shown by ToString); Properties.SelectedIndexChanged
+    /// is raised, with this editor as sender, when the selection changes.
     /// </summary>
     public class ComboBoxEdit : ComboBox
     {
@@ -357,20 +302,10 @@ namespace DevExpress.XtraEditors
 
         public RepositoryItemComboBox Properties { get; private set; }
 
-        /// <summary>The selected item; setting it selects an equal item, or nothing.</summary>
-        public object EditValue
-        {
-            get { return SelectedItem; }
-            set { SelectedIndex = value == null ? -1 : Items.IndexOf(value); }
-        }
-
-        public event EventHandler EditValueChanged;
-
         protected override void OnSelectedIndexChanged(EventArgs e)
         {
             base.OnSelectedIndexChanged(e);
             Properties.RaiseSelectedIndexChanged(e);
-            EditValueChanged?.Invoke(this, e);
         }
 
         private void ApplyProperties()
@@ -380,7 +315,7 @@ namespace DevExpress.XtraEditors
             {
                 Font = Properties.AppearanceDropDown.Font;
             }
-            if (Properties.BorderStyle == BorderStyles.Simple || Properties.BorderStyle == BorderStyles.Flat)
+            if (Properties.BorderStyle == BorderStyles.Simple)
             {
                 FlatStyle = FlatStyle.Flat;
             }
@@ -426,13 +361,10 @@ namespace DevExpress.XtraEditors
             set { Checked = value; }
         }
 
-        public event EventHandler Toggled;
-
         protected override void OnCheckedChanged(EventArgs e)
         {
             base.OnCheckedChanged(e);
             Text = Checked ? Properties.OnText : Properties.OffText;
-            Toggled?.Invoke(this, e);
         }
 
         private void ApplyProperties()

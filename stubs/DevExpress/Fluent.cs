@@ -11,28 +11,14 @@ using DevExpress.XtraEditors;
 
 namespace DevExpress.XtraBars.FluentDesignSystem
 {
+    /// <summary>The form; the parts it is given are kept only, the designer places them itself.</summary>
     public class FluentDesignForm : XtraForm
     {
-        private FluentDesignFormControl titleBar;
-
-        /// <summary>The panel that holds the pages.</summary>
         public FluentDesignFormContainer ControlContainer { get; set; }
 
-        /// <summary>The navigation list beside the pages.</summary>
         public AccordionControl NavigationControl { get; set; }
 
-        public FluentDesignFormControl FluentDesignFormControl
-        {
-            get { return titleBar; }
-            set
-            {
-                titleBar = value;
-                if (value != null && value.FluentDesignForm != this)
-                {
-                    value.FluentDesignForm = this;
-                }
-            }
-        }
+        public FluentDesignFormControl FluentDesignFormControl { get; set; }
     }
 
     /// <summary>The pages' panel. A page added with Dock None is docked to fill it.</summary>
@@ -68,28 +54,14 @@ namespace DevExpress.XtraBars.FluentDesignSystem
                      | ControlStyles.ResizeRedraw | ControlStyles.UserPaint, true);
         }
 
+        /// <summary>The form whose Text is shown; the designer sets it once.</summary>
         public FluentDesignForm FluentDesignForm
         {
             get { return form; }
             set
             {
-                if (form == value)
-                {
-                    return;
-                }
-                if (form != null)
-                {
-                    form.TextChanged -= FormTextChanged;
-                }
                 form = value;
-                if (form != null)
-                {
-                    form.TextChanged += FormTextChanged;
-                    if (form.FluentDesignFormControl != this)
-                    {
-                        form.FluentDesignFormControl = this;
-                    }
-                }
+                form.TextChanged += FormTextChanged;
                 Invalidate();
             }
         }

@@ -27,41 +27,20 @@ namespace DevExpress.XtraEditors.Controls
     {
         Default,
         NoBorder,
-        Simple,
-        Flat,
-        HotFlat,
-        UltraFlat,
-        Style3D
+        Simple
     }
 
     public enum ButtonPredefines
     {
-        Glyph,
-        Combo,
-        DropDown,
-        Ellipsis,
-        Close,
-        OK,
-        Delete
+        Combo
     }
 
-    /// <summary>A button of a button editor; the combo's own drop-down arrow stands for it.</summary>
+    /// <summary>A button of a button editor; kept only, the combo's own drop-down arrow stands for it.</summary>
     public class EditorButton
     {
-        public EditorButton()
-            : this(ButtonPredefines.Ellipsis)
-        {
-        }
-
         public EditorButton(ButtonPredefines kind)
         {
-            Kind = kind;
-            Visible = true;
         }
-
-        public ButtonPredefines Kind { get; set; }
-
-        public bool Visible { get; set; }
     }
 
     public class EditorButtonCollection : List<EditorButton>
@@ -72,7 +51,7 @@ namespace DevExpress.XtraEditors.Controls
     /// The items of a <see cref="DevExpress.XtraEditors.ComboBoxEdit"/>: any objects, shown by ToString.
     /// Kept in the combo box itself.
     /// </summary>
-    public class ComboBoxItemCollection : IList
+    public class ComboBoxItemCollection : IEnumerable
     {
         private readonly ComboBox owner;
 
@@ -81,81 +60,15 @@ namespace DevExpress.XtraEditors.Controls
             this.owner = owner;
         }
 
-        public int Count => owner.Items.Count;
-
-        public object this[int index]
-        {
-            get { return owner.Items[index]; }
-            set { owner.Items[index] = value; }
-        }
-
         public int Add(object item)
         {
             return owner.Items.Add(item);
-        }
-
-        public void AddRange(object[] items)
-        {
-            owner.Items.AddRange(items);
-        }
-
-        public void Clear()
-        {
-            owner.Items.Clear();
-        }
-
-        public bool Contains(object item)
-        {
-            return owner.Items.Contains(item);
-        }
-
-        public int IndexOf(object item)
-        {
-            return owner.Items.IndexOf(item);
-        }
-
-        public void Insert(int index, object item)
-        {
-            owner.Items.Insert(index, item);
-        }
-
-        public void Remove(object item)
-        {
-            owner.Items.Remove(item);
-        }
-
-        public void RemoveAt(int index)
-        {
-            owner.Items.RemoveAt(index);
-        }
-
-        public void BeginUpdate()
-        {
-            owner.BeginUpdate();
-        }
-
-        public void EndUpdate()
-        {
-            owner.EndUpdate();
         }
 
         public IEnumerator GetEnumerator()
         {
             return owner.Items.GetEnumerator();
         }
-
-        public void CopyTo(Array array, int index)
-        {
-            ((ICollection)owner.Items).CopyTo(array, index);
-        }
-
-        bool IList.IsReadOnly => false;
-
-        bool IList.IsFixedSize => false;
-
-        object ICollection.SyncRoot => ((ICollection)owner.Items).SyncRoot;
-
-        bool ICollection.IsSynchronized => false;
     }
 }
 
@@ -268,9 +181,6 @@ namespace DevExpress.XtraEditors.Repository
             get { return caption; }
             set { caption = value ?? string.Empty; OnChanged(); }
         }
-
-        /// <summary>Kept only.</summary>
-        public VertAlignment GlyphVerticalAlignment { get; set; }
     }
 
     public class RepositoryItemToggleSwitch : RepositoryItem

@@ -12,44 +12,39 @@ namespace DevExpress.Utils
     public enum DefaultBoolean
     {
         Default,
-        True,
-        False
+        True
     }
 
     public enum HorzAlignment
     {
         Default,
         Near,
-        Center,
-        Far
+        Center
     }
 
     public enum VertAlignment
     {
         Default,
-        Top,
-        Center,
-        Bottom
+        Center
     }
 
     public enum WordWrap
     {
-        Default,
-        Wrap,
         NoWrap
     }
 
     /// <summary>Which values of an <see cref="AppearanceObject"/> are in force.</summary>
     public class AppearanceOptions
     {
-        private bool useFont, useForeColor, useBackColor, useBorderColor, useTextOptions;
+        private bool useFont, useForeColor, useBackColor, useTextOptions;
 
         internal event EventHandler Changed;
 
         public bool UseFont { get { return useFont; } set { useFont = value; OnChanged(); } }
         public bool UseForeColor { get { return useForeColor; } set { useForeColor = value; OnChanged(); } }
         public bool UseBackColor { get { return useBackColor; } set { useBackColor = value; OnChanged(); } }
-        public bool UseBorderColor { get { return useBorderColor; } set { useBorderColor = value; OnChanged(); } }
+        /// <summary>Kept only; borders keep the WinForms look.</summary>
+        public bool UseBorderColor { get; set; }
         public bool UseTextOptions { get { return useTextOptions; } set { useTextOptions = value; OnChanged(); } }
 
         private void OnChanged()
@@ -62,13 +57,13 @@ namespace DevExpress.Utils
     {
         private HorzAlignment hAlignment;
         private VertAlignment vAlignment;
-        private WordWrap wordWrap;
 
         internal event EventHandler Changed;
 
         public HorzAlignment HAlignment { get { return hAlignment; } set { hAlignment = value; OnChanged(); } }
         public VertAlignment VAlignment { get { return vAlignment; } set { vAlignment = value; OnChanged(); } }
-        public WordWrap WordWrap { get { return wordWrap; } set { wordWrap = value; OnChanged(); } }
+        /// <summary>Kept only.</summary>
+        public WordWrap WordWrap { get; set; }
 
         private void OnChanged()
         {
@@ -82,15 +77,10 @@ namespace DevExpress.Utils
             {
                 return fallback;
             }
-            int col = hAlignment == HorzAlignment.Center ? 1 : hAlignment == HorzAlignment.Far ? 2 : 0;
-            int row = vAlignment == VertAlignment.Center ? 1 : vAlignment == VertAlignment.Bottom ? 2 : 0;
-            ContentAlignment[,] table =
-            {
-                { ContentAlignment.TopLeft, ContentAlignment.TopCenter, ContentAlignment.TopRight },
-                { ContentAlignment.MiddleLeft, ContentAlignment.MiddleCenter, ContentAlignment.MiddleRight },
-                { ContentAlignment.BottomLeft, ContentAlignment.BottomCenter, ContentAlignment.BottomRight }
-            };
-            return table[row, col];
+            bool center = hAlignment == HorzAlignment.Center;
+            return vAlignment == VertAlignment.Center
+                ? center ? ContentAlignment.MiddleCenter : ContentAlignment.MiddleLeft
+                : center ? ContentAlignment.TopCenter : ContentAlignment.TopLeft;
         }
     }
 
@@ -103,8 +93,6 @@ namespace DevExpress.Utils
         private Font font;
         private Color foreColor = Color.Empty;
         private Color backColor = Color.Empty;
-        private Color backColor2 = Color.Empty;
-        private Color borderColor = Color.Empty;
 
         public AppearanceObject()
         {
@@ -139,18 +127,10 @@ namespace DevExpress.Utils
         }
 
         /// <summary>Kept only; gradients are not drawn.</summary>
-        public Color BackColor2
-        {
-            get { return backColor2; }
-            set { backColor2 = value; OnChanged(); }
-        }
+        public Color BackColor2 { get; set; }
 
         /// <summary>Kept only; borders keep the WinForms look.</summary>
-        public Color BorderColor
-        {
-            get { return borderColor; }
-            set { borderColor = value; if (!value.IsEmpty) Options.UseBorderColor = true; OnChanged(); }
-        }
+        public Color BorderColor { get; set; }
 
         private void OnChanged()
         {
@@ -188,7 +168,7 @@ namespace DevExpress.Utils
             set { image = value; OnChanged(); }
         }
 
-        protected void OnChanged()
+        private void OnChanged()
         {
             Changed?.Invoke(this, EventArgs.Empty);
         }

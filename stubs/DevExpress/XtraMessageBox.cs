@@ -11,51 +11,6 @@ namespace DevExpress.XtraEditors
 {
     public static class XtraMessageBox
     {
-        public static DialogResult Show(string text)
-        {
-            return Show(null, text, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(string text, string caption)
-        {
-            return Show(null, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons)
-        {
-            return Show(null, text, caption, buttons, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return Show(null, text, caption, buttons, icon, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text)
-        {
-            return Show(owner, text, string.Empty, MessageBoxButtons.OK, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption)
-        {
-            return Show(owner, text, caption, MessageBoxButtons.OK, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons)
-        {
-            return Show(owner, text, caption, buttons, MessageBoxIcon.None, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(IWin32Window owner, string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            return Show(owner, text, caption, buttons, icon, DefaultBoolean.Default);
-        }
-
-        public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon, DefaultBoolean allowHtmlText)
-        {
-            return Show(null, text, caption, buttons, icon, allowHtmlText);
-        }
-
         /// <summary>
         /// Shows the box modally and returns the button pressed. With allowHtmlText True, &lt;br&gt; becomes
         /// a new line and other tags are dropped. Called off the owner's thread, it runs on that thread.
@@ -118,7 +73,7 @@ namespace DevExpress.XtraEditors
 
     /// <summary>
     /// The message box window: Name "XtraMessageBoxForm", the text in Label "lblMessage", buttons named
-    /// "btnOK", "btnCancel", "btnYes", "btnNo", "btnAbort", "btnRetry", "btnIgnore".
+    /// "btnOK" and "btnCancel".
     /// </summary>
     internal sealed class XtraMessageBoxForm : XtraForm
     {
@@ -202,7 +157,7 @@ namespace DevExpress.XtraEditors
                 {
                     AcceptButton = button;
                 }
-                if (result == DialogResult.Cancel || result == DialogResult.No && buttons == MessageBoxButtons.YesNo)
+                if (result == DialogResult.Cancel)
                 {
                     CancelButton = button;
                 }
@@ -247,40 +202,16 @@ namespace DevExpress.XtraEditors
 
         private static DialogResult[] Results(MessageBoxButtons buttons)
         {
-            switch (buttons)
-            {
-                case MessageBoxButtons.OKCancel:
-                    return new[] { DialogResult.OK, DialogResult.Cancel };
-                case MessageBoxButtons.AbortRetryIgnore:
-                    return new[] { DialogResult.Abort, DialogResult.Retry, DialogResult.Ignore };
-                case MessageBoxButtons.YesNoCancel:
-                    return new[] { DialogResult.Yes, DialogResult.No, DialogResult.Cancel };
-                case MessageBoxButtons.YesNo:
-                    return new[] { DialogResult.Yes, DialogResult.No };
-                case MessageBoxButtons.RetryCancel:
-                    return new[] { DialogResult.Retry, DialogResult.Cancel };
-                default:
-                    return new[] { DialogResult.OK };
-            }
+            return buttons == MessageBoxButtons.OKCancel
+                ? new[] { DialogResult.OK, DialogResult.Cancel }
+                : new[] { DialogResult.OK };
         }
 
         private static Image IconImage(MessageBoxIcon icon)
         {
             try
             {
-                switch (icon)
-                {
-                    case MessageBoxIcon.Information:
-                        return SystemIcons.Information.ToBitmap();
-                    case MessageBoxIcon.Warning:
-                        return SystemIcons.Warning.ToBitmap();
-                    case MessageBoxIcon.Error:
-                        return SystemIcons.Error.ToBitmap();
-                    case MessageBoxIcon.Question:
-                        return SystemIcons.Question.ToBitmap();
-                    default:
-                        return null;
-                }
+                return (icon == MessageBoxIcon.Warning ? SystemIcons.Warning : SystemIcons.Information).ToBitmap();
             }
             catch (Exception)
             {

@@ -1,8 +1,8 @@
 // Stand-in for the clinic's Microsoft SQL Server and SQL Server Browser, written for this project (not
 // Microsoft's or the chart vendors' code): builds the SQLite catalogs from sql/ and serves them over TDS
-// on 127.0.0.1, with the named instances OneClick and DENTWEB announced on UDP. With --http-port (default
-// 8081) it also serves the OneClick chart's REST server (/REST/...) and the cloud front-desk service
-// (.../easydesk/...) over HTTP on 127.0.0.1: see HttpStubs.cs.
+// on 127.0.0.1:1436, with the named instances OneClick and DENTWEB announced on UDP 1434. It also serves
+// the OneClick chart's REST server (/REST/...) and the cloud front-desk service (.../easydesk/...) over
+// HTTP on 127.0.0.1:8081: see HttpStubs.cs.
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -17,39 +17,28 @@ static class Program
 
     static int Main(string[] args)
     {
-        int port = 1436, browserPort = 1434, httpPort = 8081;
+        const int port = 1436, browserPort = 1434, httpPort = 8081;
         string data = Path.Combine(Path.GetTempPath(), "EMRServer");
-        string sql = Path.Combine(AppContext.BaseDirectory, "sql");
         for (int i = 0; i < args.Length; i++)
         {
-            string Next() => i + 1 < args.Length ? args[++i] : throw new ArgumentException($"{args[i]} needs a value");
-            switch (args[i])
+            if (args[i] == "--quiet") Quiet = true;
+            else if (args[i] == "--data" && i + 1 < args.Length) data = Path.GetFullPath(args[++i]);
+            else
             {
-                case "--port": port = int.Parse(Next()); break;
-                case "--browser-port": browserPort = int.Parse(Next()); break;
-                case "--http-port": httpPort = int.Parse(Next()); break;
-                case "--data": data = Path.GetFullPath(Next()); break;
-                case "--sql": sql = Path.GetFullPath(Next()); break;
-                case "--quiet": Quiet = true; break;
-                default:
-                    Console.WriteLine("usage: dotnet EMRServer.dll [--port 1436] [--browser-port 1434 (0 = off)] [--http-port 8081 (0 = off)] [--data DIR] [--sql DIR] [--quiet]");
-                    return args[i] is "-h" or "--help" ? 0 : 2;
+                Console.WriteLine("usage: dotnet EMRServer.dll [--data DIR] [--quiet]");
+                return 2;
             }
         }
 
-        var catalogs = new Catalogs(data, sql);
+        var catalogs = new Catalogs(data, Path.Combine(AppContext.BaseDirectory, "sql"));
         catalogs.Build();
         var tds = new TcpListener(IPAddress.Loopback, port);
         tds.Start();
-        if (browserPort > 0)
-        {
-            var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, browserPort));
-            new Thread(() => Browser(udp, port)) { IsBackground = true }.Start();
-        }
-        if (httpPort > 0)
-            new HttpStubs(httpPort, catalogs.File("OneClick"), Path.Combine(data, "easydesk")).Start();
-        Console.WriteLine($"EMRServer: TDS on 127.0.0.1:{port}, browser on {(browserPort > 0 ? "127.0.0.1:" + browserPort : "off")}, " +
-                          $"HTTP (REST, easydesk) on {(httpPort > 0 ? "127.0.0.1:" + httpPort : "off")}, data in {data}");
+        var udp = new UdpClient(new IPEndPoint(IPAddress.Loopback, browserPort));
+        new Thread(() => Browser(udp, port)) { IsBackground = true }.Start();
+        new HttpStubs(httpPort, catalogs.File("OneClick"), Path.Combine(data, "easydesk")).Start();
+        Console.WriteLine($"EMRServer: TDS on 127.0.0.1:{port}, browser on 127.0.0.1:{browserPort}, " +
+                          $"HTTP (REST, easydesk) on 127.0.0.1:{httpPort}, data in {data}");
         while (true)
         {
             var client = tds.AcceptTcpClient();

@@ -6,7 +6,7 @@ using Microsoft.Data.Sqlite;
 
 namespace EMRServer;
 
-enum ColType { TinyInt, SmallInt, Int, BigInt, Bit, Float, DateTime, NVarChar, NVarCharMax, VarBinary }
+enum ColType { TinyInt, SmallInt, Int, BigInt, Bit, DateTime, NVarChar }
 
 /// <summary>One statement's outcome: a result set (Names != null), or a row count (-1 when it has none).</summary>
 sealed class StatementResult
@@ -28,7 +28,7 @@ static class SqlEngine
     {
         object Arg(string name) => args.TryGetValue(name.TrimStart('@').ToLowerInvariant(), out var v) ? v : null;
         var results = new List<StatementResult>();
-        foreach (var (sql, parameters) in TSql.ToSqlite(tsql, catalog, n => Arg(n) is string))
+        foreach (var (sql, parameters) in TSql.ToSqlite(tsql, catalog))
         {
             if (Regex.IsMatch(sql, @"^\s*SET\s", IC)) { results.Add(new StatementResult()); continue; }
             using var cmd = db.CreateCommand();
@@ -64,11 +64,10 @@ static class SqlEngine
         return results;
     }
 
-    /// <summary>The TDS type of a result column: from the SQL Server type name the column was declared with,
-    /// or, for computed values (SQLite then reports INTEGER/REAL/TEXT/BLOB), from the values themselves.</summary>
+    /// <summary>The TDS type of a result column: from the SQL Server type name the column was declared with
+    /// in sql/*/schema.sql, or, for computed values (SQLite then reports INTEGER/TEXT), from the values themselves.</summary>
     static ColType TypeOf(string declared, List<object[]> rows, int col)
     {
-        bool longText = rows.Any(r => r[col] is string s && s.Length > 4000);
         switch ((declared ?? "").ToUpperInvariant())
         {
             case "TINYINT": return ColType.TinyInt;
@@ -76,30 +75,19 @@ static class SqlEngine
             case "INT": return ColType.Int;
             case "BIGINT": return ColType.BigInt;
             case "BIT": return ColType.Bit;
-            case "FLOAT": case "DOUBLE": case "DECIMAL": case "NUMERIC": case "MONEY": return ColType.Float;
-            case "DATETIME": case "DATETIME2": case "SMALLDATETIME": case "DATE": return ColType.DateTime;
-            case "NVARCHAR": case "VARCHAR": case "NCHAR": case "CHAR": case "NTEXT":
-                return longText ? ColType.NVarCharMax : ColType.NVarChar;
-            case "VARBINARY": case "BINARY": case "IMAGE": return ColType.VarBinary;
+            case "DATETIME": return ColType.DateTime;
+            case "NVARCHAR": return ColType.NVarChar;
         }
         var values = rows.Select(r => r[col]).Where(v => v != null).ToList();
-        if (values.Count == 0 || values.Any(v => v is string)) return longText ? ColType.NVarCharMax : ColType.NVarChar;
-        if (values.Any(v => v is byte[])) return ColType.VarBinary;
-        if (values.Any(v => v is double)) return ColType.Float;
+        if (values.Count == 0 || values.Any(v => v is string)) return ColType.NVarChar;
         return values.All(v => v is long l && l >= int.MinValue && l <= int.MaxValue) ? ColType.Int : ColType.BigInt;
     }
 
-    /// <summary>A parameter value as SQLite stores it; dates and times as text ('yyyy-MM-dd HH:mm:ss', 'HH:mm:ss').</summary>
+    /// <summary>A parameter value as SQLite stores it; dates as text ('yyyy-MM-dd HH:mm:ss').</summary>
     static object ToSqlite(object v) => v switch
     {
         null => DBNull.Value,
-        bool b => b ? 1L : 0L,
-        byte or short or int or long => Convert.ToInt64(v),
-        float or double or decimal => Convert.ToDouble(v, CultureInfo.InvariantCulture),
         DateTime d => d.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
-        DateTimeOffset o => o.DateTime.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture),
-        TimeSpan t => t.ToString(@"hh\:mm\:ss"),
-        Guid g => g.ToString(),
         _ => v,
     };
 }
@@ -110,7 +98,7 @@ static class TSql
     const RegexOptions IC = RegexOptions.IgnoreCase;
     const char Open = '\uE000', Close = '\uE001';
 
-    public static List<(string Sql, List<string> Parameters)> ToSqlite(string tsql, string catalog, Func<string, bool> isStringParam)
+    public static List<(string Sql, List<string> Parameters)> ToSqlite(string tsql, string catalog)
     {
         var literals = new List<string>();
         string s = Mask(tsql, literals);
@@ -122,15 +110,14 @@ static class TSql
             return db.Equals(catalog, StringComparison.OrdinalIgnoreCase) ? "" : m.Groups[1].Value + ".";
         }, IC);
         s = Regex.Replace(s, @"(\[dbo\]|\bdbo\b)\s*\.\s*", "", IC);
-        s = Concatenation(s, isStringParam);
+        s = Concatenation(s);
         s = Regex.Replace(s, @"\bISNULL\s*\(", "IFNULL(", IC);
-        s = Regex.Replace(s, @"\b(DATEADD|DATEDIFF|DATEPART)\s*\(\s*([A-Za-z]+)\s*,", "$1('$2',", IC);
+        s = Regex.Replace(s, @"\b(DATEADD|DATEDIFF)\s*\(\s*([A-Za-z]+)\s*,", "$1('$2',", IC);
         s = Regex.Replace(s, @"\bCONVERT\s*\(\s*(\w+)\s*(?:\(\s*(\w+)\s*\))?\s*,",
             m => $"CONVERT('{m.Groups[1].Value}', {(int.TryParse(m.Groups[2].Value, out int n) ? n : -1)},", IC);
         s = CastToText(s);
         s = Top(s);
         s = Regex.Replace(s, @"\[([\p{L}\p{N}_]+)\]\s*\(", "$1(");
-        s = Regex.Replace(s, @"\bWITH\s*\(\s*NOLOCK\s*\)", "", IC);
 
         var statements = new List<(string, List<string>)>();
         foreach (var part in s.Split(';'))
@@ -184,8 +171,8 @@ static class TSql
         return o.ToString();
     }
 
-    /// <summary>'+' becomes '||' where it joins strings: next to a string literal, or between two string parameters.</summary>
-    static string Concatenation(string s, Func<string, bool> isStringParam)
+    /// <summary>'+' becomes '||' where it joins strings: next to a string literal.</summary>
+    static string Concatenation(string s)
     {
         var o = new System.Text.StringBuilder(s);
         for (int i = s.Length - 1; i >= 0; i--)
@@ -194,16 +181,12 @@ static class TSql
             int p = i - 1, q = i + 1;
             while (p >= 0 && char.IsWhiteSpace(s[p])) p--;
             while (q < s.Length && char.IsWhiteSpace(s[q])) q++;
-            bool literal = (p >= 0 && s[p] == Close) || (q < s.Length && s[q] == Open);
-            var before = Regex.Match(s.Substring(0, p + 1), @"@[\p{L}\p{N}_#$]+$");
-            var after = Regex.Match(s.Substring(q), @"^@[\p{L}\p{N}_#$]+");
-            bool parameters = before.Success && after.Success && isStringParam(before.Value) && isStringParam(after.Value);
-            if (literal || parameters) { o.Remove(i, 1); o.Insert(i, "||"); }
+            if ((p >= 0 && s[p] == Close) || (q < s.Length && s[q] == Open)) { o.Remove(i, 1); o.Insert(i, "||"); }
         }
         return o.ToString();
     }
 
-    /// <summary>CAST(x AS TIME/DATE/DATETIME) keeps the text form (SQLite would turn it into a number).</summary>
+    /// <summary>CAST(x AS TIME) keeps the text form (SQLite would turn it into a number).</summary>
     static string CastToText(string s)
     {
         var casts = Regex.Matches(s, @"\bCAST\s*\(", IC).Reverse();
@@ -212,30 +195,20 @@ static class TSql
             int open = m.Index + m.Length - 1, close = MatchingParen(s, open);
             if (close < 0) continue;
             string inner = s.Substring(open + 1, close - open - 1);
-            string fixedInner = Regex.Replace(inner, @"\s+AS\s+(TIME|DATE|DATETIME2?|SMALLDATETIME)\s*(\(\s*\d+\s*\))?\s*$", " AS TEXT", IC);
+            string fixedInner = Regex.Replace(inner, @"\s+AS\s+TIME\s*$", " AS TEXT", IC);
             s = s.Substring(0, open + 1) + fixedInner + s.Substring(close);
         }
         return s;
     }
 
-    /// <summary>SELECT TOP (n) ... / TOP n ... becomes SELECT ... LIMIT (n) at the end of that SELECT.</summary>
+    /// <summary>SELECT TOP (n) ... becomes SELECT ... LIMIT (n) at the end of that SELECT.</summary>
     static string Top(string s)
     {
-        var top = new Regex(@"\bSELECT\s+(DISTINCT\s+)?TOP\b\s*", IC);
+        var top = new Regex(@"\bSELECT\s+TOP\s*\(", IC);
         for (var m = top.Match(s); m.Success; m = top.Match(s, m.Index + 6))
         {
-            int p = m.Index + m.Length, exprEnd;
-            string expr;
-            if (p < s.Length && s[p] == '(')
-            {
-                exprEnd = MatchingParen(s, p) + 1;
-                expr = s.Substring(p, exprEnd - p);
-            }
-            else
-            {
-                expr = Regex.Match(s.Substring(p), @"^\d+").Value;
-                exprEnd = p + expr.Length;
-            }
+            int p = m.Index + m.Length - 1, exprEnd = MatchingParen(s, p) + 1;
+            string expr = s.Substring(p, exprEnd - p);
             int depth = 0, end = exprEnd;
             for (; end < s.Length; end++)
             {
@@ -243,7 +216,7 @@ static class TSql
                 else if (s[end] == ')' && depth-- == 0) break;
                 else if (s[end] == ';' && depth == 0) break;
             }
-            s = s.Substring(0, m.Index) + "SELECT " + m.Groups[1].Value + s.Substring(exprEnd, end - exprEnd).TrimEnd()
+            s = s.Substring(0, m.Index) + "SELECT " + s.Substring(exprEnd, end - exprEnd).TrimEnd()
                 + " LIMIT " + expr + " " + s.Substring(end);
         }
         return s;
@@ -311,30 +284,17 @@ static class SqlFunctions
             if (from < 0 || from >= t.Length || count < 0) return null;
             return t.Substring(0, (int)from) + (Text(insert) ?? "") + t.Substring((int)Math.Min(t.Length, from + count));
         });
-        db.CreateFunction("CHARINDEX", (object[] a) =>
-        {
-            if (a.Length < 2 || IsNull(a[0]) || IsNull(a[1])) return null;
-            int from = a.Length > 2 && !IsNull(a[2]) ? (int)Math.Max(0, Long(a[2]) - 1) : 0;
-            string t = Text(a[1]);
-            return (object)(long)(from > t.Length ? 0 : t.IndexOf(Text(a[0]), from, StringComparison.OrdinalIgnoreCase) + 1);
-        });
         db.CreateFunction("GETDATE", () => FormatDate(DateTime.Now));
-        db.CreateFunction("SYSDATETIME", () => FormatDate(DateTime.Now));
         db.CreateFunction("GET_HOST_INFO", () => clientHost);
         db.CreateFunction("DATEADD", (object unit, object number, object value) =>
         {
             if (IsNull(number) || !TryDate(value, out var d, out bool timeOnly)) return null;
             long n = Long(number);
-            d = Unit(unit) switch
+            d = Text(unit).ToLowerInvariant() switch
             {
-                "year" => d.AddYears((int)n),
-                "month" => d.AddMonths((int)n),
-                "week" => d.AddDays(7 * n),
                 "day" => d.AddDays(n),
-                "hour" => d.AddHours(n),
                 "minute" => d.AddMinutes(n),
                 "second" => d.AddSeconds(n),
-                "millisecond" => d.AddMilliseconds(n),
                 _ => throw new ArgumentException($"DATEADD: unsupported datepart {unit}"),
             };
             return timeOnly ? d.TimeOfDay.ToString(@"hh\:mm\:ss") : FormatDate(d);
@@ -342,75 +302,20 @@ static class SqlFunctions
         db.CreateFunction("DATEDIFF", (object unit, object from, object to) =>
         {
             if (!TryDate(from, out var a, out _) || !TryDate(to, out var b, out _)) return null;
-            return (object)(Unit(unit) switch
-            {
-                "year" => (long)(b.Year - a.Year),
-                "month" => (long)(b.Year * 12 + b.Month - a.Year * 12 - a.Month),
-                "week" => (long)Math.Floor((b.Date - a.Date).TotalDays / 7),
-                "day" => (long)(b.Date - a.Date).TotalDays,
-                "hour" => (long)(Trunc(b, TimeSpan.TicksPerHour) - Trunc(a, TimeSpan.TicksPerHour)) / TimeSpan.TicksPerHour,
-                "minute" => (long)(Trunc(b, TimeSpan.TicksPerMinute) - Trunc(a, TimeSpan.TicksPerMinute)) / TimeSpan.TicksPerMinute,
-                "second" => (long)(Trunc(b, TimeSpan.TicksPerSecond) - Trunc(a, TimeSpan.TicksPerSecond)) / TimeSpan.TicksPerSecond,
-                _ => throw new ArgumentException($"DATEDIFF: unsupported datepart {unit}"),
-            });
+            if (!Text(unit).Equals("day", StringComparison.OrdinalIgnoreCase))
+                throw new ArgumentException($"DATEDIFF: unsupported datepart {unit}");
+            return (object)(long)(b.Date - a.Date).TotalDays;
         });
-        db.CreateFunction("DATEPART", (object unit, object value) =>
+        // CONVERT(varchar(n), value, style); the rewrite turns CONVERT(varchar(10), x, 120) into CONVERT('varchar', 10, x, 120).
+        // Style 8 / 108 gives the time (HH:mm:ss), any other the date and time (120: yyyy-MM-dd HH:mm:ss).
+        db.CreateFunction("CONVERT", (object type, object length, object v, object style) =>
         {
-            if (!TryDate(value, out var d, out _)) return null;
-            return (object)(long)(Unit(unit) switch
-            {
-                "year" => d.Year, "month" => d.Month, "day" => d.Day, "hour" => d.Hour, "minute" => d.Minute,
-                "second" => d.Second, "weekday" => (int)d.DayOfWeek + 1,
-                _ => throw new ArgumentException($"DATEPART: unsupported datepart {unit}"),
-            });
-        });
-        // CONVERT(type, length, value [, style]); the rewrite turns CONVERT(varchar(10), x, 120) into CONVERT('varchar', 10, x, 120)
-        db.CreateFunction("CONVERT", (object[] a) =>
-        {
-            string type = Text(a[0]).ToLowerInvariant();
-            int length = (int)Long(a[1]);
-            object v = a[2];
-            object style = a.Length > 3 ? a[3] : null;
             if (IsNull(v)) return null;
-            if (type.Contains("char") || type.Contains("text"))
-            {
-                string s = !IsNull(style) && TryDate(v, out var d, out _)
-                    ? d.ToString(Long(style) switch
-                    {
-                        8 or 108 or 24 => "HH:mm:ss",
-                        23 => "yyyy-MM-dd",
-                        112 => "yyyyMMdd",
-                        111 => "yyyy/MM/dd",
-                        102 => "yyyy.MM.dd",
-                        121 or 21 or 126 => "yyyy-MM-dd HH:mm:ss.fff",
-                        _ => "yyyy-MM-dd HH:mm:ss",
-                    }, Inv)
-                    : v is double x ? x.ToString("R", Inv) : Text(v);
-                return length > 0 && s.Length > length ? s.Substring(0, length) : s;
-            }
-            if (type is "int" or "bigint" or "smallint" or "tinyint") return Long(v);
-            if (type is "bit") return Long(v) != 0 ? 1L : 0L;
-            if (type is "float" or "real" or "decimal" or "numeric" or "money") return Convert.ToDouble(v, Inv);
-            if (type is "time") return TryDate(v, out var t, out _) ? t.TimeOfDay.ToString(@"hh\:mm\:ss") : null;
-            if (type is "date") return TryDate(v, out var dd, out _) ? dd.ToString("yyyy-MM-dd", Inv) : null;
-            if (type.Contains("date")) return TryDate(v, out var dt, out _) ? FormatDate(dt) : null;
-            return v;
+            string s = TryDate(v, out var d, out _)
+                ? d.ToString(Long(style) is 8 or 108 ? "HH:mm:ss" : "yyyy-MM-dd HH:mm:ss", Inv)
+                : Text(v);
+            int n = (int)Long(length);
+            return n > 0 && s.Length > n ? s.Substring(0, n) : s;
         });
     }
-
-    static long Trunc(DateTime d, long unit) => d.Ticks / unit * unit;
-
-    static string Unit(object unit) => Text(unit).ToLowerInvariant() switch
-    {
-        "yy" or "yyyy" or "year" => "year",
-        "m" or "mm" or "month" => "month",
-        "wk" or "ww" or "week" => "week",
-        "d" or "dd" or "day" or "dy" or "y" or "dayofyear" => "day",
-        "hh" or "hour" => "hour",
-        "mi" or "n" or "minute" => "minute",
-        "s" or "ss" or "second" => "second",
-        "ms" or "millisecond" => "millisecond",
-        "dw" or "weekday" => "weekday",
-        var other => other,
-    };
 }

@@ -2,7 +2,6 @@
 // Microsoft's code): one TDS 7.4 session per TCP connection — PRELOGIN, LOGIN7, SQL batch, RPC (sp_executesql
 // and procedures by name), attention — answering the way EMRAgent's System.Data.SqlClient needs.
 using System.Net.Sockets;
-using System.Numerics;
 using System.Text;
 using Microsoft.Data.Sqlite;
 
@@ -325,99 +324,32 @@ sealed class TdsSession
         _ => v.ToString(),
     };
 
-    // ---- parameter values: TYPE_INFO then the value, for the types SqlClient sends
+    // ---- parameter values: TYPE_INFO then the value, for the types the callers send (int, smallint and
+    // tinyint as INTN, DateTime as DATETIMN, strings and NULL as nvarchar)
 
     static object ReadValue(Cursor r)
     {
         byte type = r.U8();
         switch (type)
         {
-            case 0x30: return r.U8();                                   // tinyint
-            case 0x34: return (short)r.U16();                            // smallint
-            case 0x38: return r.I32();                                   // int
-            case 0x7F: return r.I64();                                   // bigint
-            case 0x32: return r.U8() != 0;                               // bit
-            case 0x3B: return (double)BitConverter.ToSingle(r.Bytes(4)); // real
-            case 0x3E: return BitConverter.ToDouble(r.Bytes(8));         // float
-            case 0x3D: return DateTimeValue(r, 8);                       // datetime
-            case 0x3A: return DateTimeValue(r, 4);                       // smalldatetime
-            case 0x3C: return Money(r, 8);
-            case 0x7A: return Money(r, 4);
             case 0x26:                                                   // INTN
             {
                 r.U8();
                 int n = r.U8();
                 return n switch { 0 => null, 1 => r.U8(), 2 => (short)r.U16(), 4 => r.I32(), _ => r.I64() };
             }
-            case 0x68: { r.U8(); return r.U8() == 0 ? null : r.U8() != 0; }  // BITN
-            case 0x6D:                                                   // FLTN
+            case 0x6F:                                                   // DATETIMN
             {
                 r.U8();
-                int n = r.U8();
-                return n == 0 ? null : n == 4 ? BitConverter.ToSingle(r.Bytes(4)) : BitConverter.ToDouble(r.Bytes(8));
+                if (r.U8() == 0) return null;
+                return new DateTime(1900, 1, 1).AddDays(r.I32()).AddMilliseconds(Math.Round(r.U32() * 10 / 3.0));
             }
-            case 0x6F: { r.U8(); int n = r.U8(); return n == 0 ? null : DateTimeValue(r, n); }  // DATETIMN
-            case 0x6E: { r.U8(); int n = r.U8(); return n == 0 ? null : Money(r, n); }          // MONEYN
-            case 0x28: { int n = r.U8(); return n == 0 ? null : new DateTime(1, 1, 1).AddDays(r.UInt(3)); }  // date
-            case 0x29:                                                   // time
-            {
-                int scale = r.U8(), n = r.U8();
-                return n == 0 ? null : Time(r.UInt(n), scale);
-            }
-            case 0x2A:                                                   // datetime2
-            {
-                int scale = r.U8(), n = r.U8();
-                if (n == 0) return null;
-                var time = Time(r.UInt(n - 3), scale);
-                return new DateTime(1, 1, 1).AddDays(r.UInt(3)) + time;
-            }
-            case 0x2B:                                                   // datetimeoffset (UTC + offset)
-            {
-                int scale = r.U8(), n = r.U8();
-                if (n == 0) return null;
-                var time = Time(r.UInt(n - 5), scale);
-                var utc = new DateTime(1, 1, 1).AddDays(r.UInt(3)) + time;
-                return utc.AddMinutes((short)r.U16());
-            }
-            case 0x6A: case 0x6C:                                        // decimal / numeric
-            {
-                r.U8();
-                r.U8();
-                int scale = r.U8(), n = r.U8();
-                if (n == 0) return null;
-                bool positive = r.U8() == 1;
-                var magnitude = new BigInteger(r.Bytes(n - 1), isUnsigned: true);
-                var value = (decimal)magnitude / (decimal)Math.Pow(10, scale);
-                return positive ? value : -value;
-            }
-            case 0x24: { r.U8(); int n = r.U8(); return n == 0 ? null : new Guid(r.Bytes(16)); }  // uniqueidentifier
-            case 0xE7: case 0xEF:                                        // nvarchar / nchar
+            case 0xE7:                                                   // nvarchar
             {
                 int max = r.U16();
                 r.Bytes(5);
                 var bytes = max == 0xFFFF ? Plp(r) : Short(r);
                 return bytes == null ? null : Encoding.Unicode.GetString(bytes);
-            }
-            case 0xA7: case 0xAF:                                        // varchar / char
-            {
-                int max = r.U16();
-                r.Bytes(5);
-                var bytes = max == 0xFFFF ? Plp(r) : Short(r);
-                return bytes == null ? null : Encoding.Latin1.GetString(bytes);
-            }
-            case 0xA5: case 0xAD:                                        // varbinary / binary
-            {
-                int max = r.U16();
-                return max == 0xFFFF ? Plp(r) : Short(r);
-            }
-            case 0x63: case 0x23: case 0x22:                             // ntext / text / image
-            {
-                r.I32();
-                if (type != 0x22) r.Bytes(5);
-                int n = r.I32();
-                if (n == -1) return null;
-                var bytes = r.Bytes(n);
-                return type == 0x63 ? Encoding.Unicode.GetString(bytes) : type == 0x23 ? Encoding.Latin1.GetString(bytes) : bytes;
             }
             default: throw new SqlError(8009, $"EMRServer does not read parameters of TDS type 0x{type:X2}.");
         }
@@ -436,15 +368,6 @@ sealed class TdsSession
         for (uint chunk = r.U32(); chunk != 0; chunk = r.U32()) all.Write(r.Bytes((int)chunk));
         return all.ToArray();
     }
-
-    static DateTime DateTimeValue(Cursor r, int size) => size == 4
-        ? new DateTime(1900, 1, 1).AddDays(r.U16()).AddMinutes(r.U16())
-        : new DateTime(1900, 1, 1).AddDays(r.I32()).AddMilliseconds(Math.Round(r.U32() * 10 / 3.0));
-
-    static decimal Money(Cursor r, int size) =>
-        size == 4 ? r.I32() / 10000m : (((long)r.I32() << 32) | r.U32()) / 10000m;
-
-    static TimeSpan Time(long units, int scale) => TimeSpan.FromTicks(units * (long)Math.Pow(10, 7 - scale));
 }
 
 /// <summary>A T-SQL error to send back as an ERROR token.</summary>
@@ -567,11 +490,8 @@ sealed class Tokens
                 case ColType.Int: U8(0x26); U8(4); break;
                 case ColType.BigInt: U8(0x26); U8(8); break;
                 case ColType.Bit: U8(0x68); U8(1); break;
-                case ColType.Float: U8(0x6D); U8(8); break;
                 case ColType.DateTime: U8(0x6F); U8(8); break;
                 case ColType.NVarChar: U8(0xE7); U16(8000); Raw(Collation); break;
-                case ColType.NVarCharMax: U8(0xE7); U16(0xFFFF); Raw(Collation); break;
-                case ColType.VarBinary: U8(0xA5); U16(0xFFFF); break;
             }
             string name = r.Names[i].Length > 128 ? r.Names[i].Substring(0, 128) : r.Names[i];
             Raw(BVarChar(name));
@@ -600,9 +520,6 @@ sealed class Tokens
             case ColType.Bit:
                 if (v == null) U8(0); else { U8(1); U8(ToLong(v, column) != 0 ? 1 : 0); }
                 break;
-            case ColType.Float:
-                if (v == null) U8(0); else { U8(8); Raw(BitConverter.GetBytes(Convert.ToDouble(v, System.Globalization.CultureInfo.InvariantCulture))); }
-                break;
             case ColType.DateTime:
             {
                 if (v == null) { U8(0); break; }
@@ -613,21 +530,12 @@ sealed class Tokens
                 U8(8); I32(days); I32(ticks);
                 break;
             }
-            case ColType.NVarChar:
+            default:                            // nvarchar
             {
                 if (v == null) { U16(0xFFFF); break; }
                 var bytes = Encoding.Unicode.GetBytes(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
                 U16(bytes.Length);
                 Raw(bytes);
-                break;
-            }
-            default:                            // nvarchar(max) and varbinary(max) as PLP
-            {
-                if (v == null) { I64(-1); break; }
-                var bytes = v as byte[] ?? Encoding.Unicode.GetBytes(Convert.ToString(v, System.Globalization.CultureInfo.InvariantCulture));
-                I64(bytes.Length);
-                if (bytes.Length > 0) { I32(bytes.Length); Raw(bytes); }
-                I32(0);
                 break;
             }
         }

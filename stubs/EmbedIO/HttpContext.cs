@@ -12,17 +12,11 @@ using Newtonsoft.Json;
 
 namespace EmbedIO
 {
-    /// <summary>HTTP methods a route answers; Any matches every method.</summary>
+    /// <summary>HTTP methods a route answers.</summary>
     public enum HttpVerbs
     {
-        Any,
-        Delete,
         Get,
-        Head,
-        Options,
-        Patch,
         Post,
-        Put,
     }
 
     /// <summary>One HTTP request and its response.</summary>
@@ -42,35 +36,29 @@ namespace EmbedIO
 
         /// <summary>The query string, percent-decoded as UTF-8 ('+' is a space).</summary>
         NameValueCollection QueryString { get; }
-
-        NameValueCollection Headers { get; }
     }
 
     public interface IHttpResponse
     {
         /// <summary>Settable until the body is sent; 200 by default.</summary>
         int StatusCode { get; set; }
-
-        string ContentType { get; set; }
     }
 
     /// <summary>An exception that the server turns into a reply with its status code and message.</summary>
     public class HttpException : Exception
     {
-        internal HttpException(int statusCode, string message = null, object data = null)
+        internal HttpException(int statusCode, string message = null)
             : base(message ?? DefaultMessage(statusCode))
         {
             StatusCode = statusCode;
-            DataObject = data;
         }
 
         public int StatusCode { get; }
 
-        public object DataObject { get; }
-
-        public static HttpException InternalServerError(string message = null, object data = null)
+        /// <summary>A 500 reply with the message; the data object is not sent.</summary>
+        public static HttpException InternalServerError(string message, object data)
         {
-            return new HttpException(500, message, data);
+            return new HttpException(500, message);
         }
 
         internal static string DefaultMessage(int statusCode)
@@ -80,7 +68,6 @@ namespace EmbedIO
                 case 400: return "Bad Request";
                 case 404: return "Not Found";
                 case 405: return "Method Not Allowed";
-                case 501: return "Not Implemented";
                 default: return statusCode >= 500 ? "Internal Server Error" : "Error " + statusCode;
             }
         }
@@ -189,18 +176,10 @@ namespace EmbedIO
 
         NameValueCollection IHttpRequest.QueryString => Query;
 
-        NameValueCollection IHttpRequest.Headers => Listener.Request.Headers;
-
         int IHttpResponse.StatusCode
         {
             get { return Listener.Response.StatusCode; }
             set { Listener.Response.StatusCode = value; }
-        }
-
-        string IHttpResponse.ContentType
-        {
-            get { return Listener.Response.ContentType; }
-            set { Listener.Response.ContentType = value; }
         }
 
         internal NameValueCollection Query => _query ?? (_query = ParseQuery(Listener.Request.Url.Query));
@@ -261,7 +240,7 @@ namespace EmbedIO
             var response = Listener.Response;
             response.ContentType = contentType;
             response.ContentLength64 = data.Length;
-            if (Listener.Request.HttpMethod != "HEAD" && data.Length > 0)
+            if (data.Length > 0)
             {
                 await response.OutputStream.WriteAsync(data, 0, data.Length).ConfigureAwait(false);
             }

@@ -10,9 +10,6 @@ namespace Swan.Formatters
     {
         public JsonPropertyAttribute(string propertyName)
         {
-            PropertyName = propertyName;
         }
-
-        public string PropertyName { get; }
     }
 }

@@ -34,7 +34,7 @@ namespace EmbedIO.WebApi
         private readonly List<Route> _routes = new List<Route>();
         private readonly string _base;
 
-        public WebApiModule(string baseRoute)
+        internal WebApiModule(string baseRoute)
         {
             BaseRoute = baseRoute;
             _base = RoutePath.Normalize(baseRoute);
@@ -83,7 +83,7 @@ namespace EmbedIO.WebApi
 
             var method = context.Listener.Request.HttpMethod;
             var best = matches
-                .Where(m => m.route.Verb == HttpVerbs.Any || string.Equals(m.route.Verb.ToString(), method, StringComparison.OrdinalIgnoreCase))
+                .Where(m => string.Equals(m.route.Verb.ToString(), method, StringComparison.OrdinalIgnoreCase))
                 .OrderBy(m => m.route.Specificity, StringComparer.Ordinal)
                 .FirstOrDefault();
             if (best == null)

@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net;
-using System.Threading;
 using System.Threading.Tasks;
 using EmbedIO.WebApi;
 using EmbedIO.WebSockets;
@@ -43,15 +42,14 @@ namespace EmbedIO
         }
 
         /// <summary>
-        /// Adds CORS headers to requests whose Origin is one of the comma-separated origins ("*" allows
-        /// any) and answers their OPTIONS preflights. "*" as headers or methods echoes what the
-        /// preflight asks for.
+        /// Adds CORS headers to requests whose Origin is one of the comma-separated origins and answers
+        /// their OPTIONS preflights. "*" as headers or methods echoes what the preflight asks for.
         /// </summary>
-        public WebServer WithCors(string origins = "*", string headers = "*", string methods = "*")
+        public WebServer WithCors(string origins, string headers, string methods)
         {
-            _corsOrigins = (origins ?? "*").Split(',').Select(o => o.Trim()).Where(o => o.Length > 0).ToArray();
-            _corsHeaders = headers ?? "*";
-            _corsMethods = methods ?? "*";
+            _corsOrigins = origins.Split(',').Select(o => o.Trim()).Where(o => o.Length > 0).ToArray();
+            _corsHeaders = headers;
+            _corsMethods = methods;
             return this;
         }
 
@@ -70,9 +68,9 @@ namespace EmbedIO
 
         /// <summary>
         /// Starts listening before returning (a busy port throws here), then serves requests until
-        /// the server is disposed or the token is cancelled; the task then completes.
+        /// the server is disposed; the task then completes.
         /// </summary>
-        public Task RunAsync(CancellationToken cancellationToken = default(CancellationToken))
+        public Task RunAsync()
         {
             if (_disposed)
             {
@@ -80,11 +78,6 @@ namespace EmbedIO
             }
 
             _listener.Start();
-            if (cancellationToken.CanBeCanceled)
-            {
-                cancellationToken.Register(Dispose);
-            }
-
             return AcceptLoopAsync();
         }
 
@@ -177,18 +170,14 @@ namespace EmbedIO
                 return false;
             }
 
-            var anyOrigin = _corsOrigins.Contains("*");
-            if (!anyOrigin && !_corsOrigins.Contains(origin, StringComparer.OrdinalIgnoreCase))
+            if (!_corsOrigins.Contains(origin, StringComparer.OrdinalIgnoreCase))
             {
                 return false;
             }
 
             var headers = context.Listener.Response.Headers;
-            headers["Access-Control-Allow-Origin"] = anyOrigin ? "*" : origin;
-            if (!anyOrigin)
-            {
-                headers["Vary"] = "Origin";
-            }
+            headers["Access-Control-Allow-Origin"] = origin;
+            headers["Vary"] = "Origin";
 
             var askedHeaders = request.Headers["Access-Control-Request-Headers"];
             var askedMethod = request.Headers["Access-Control-Request-Method"];

@@ -7,7 +7,6 @@
 using System;
 using System.Collections.Concurrent;
 using System.IO;
-using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Net.WebSockets;
@@ -22,31 +21,22 @@ namespace EmbedIO.WebSockets
     /// <summary>One connected WebSocket client.</summary>
     public interface IWebSocketContext
     {
-        /// <summary>A unique id for the connection.</summary>
-        string Id { get; }
-
-        IPEndPoint RemoteEndPoint { get; }
     }
 
-    /// <summary>What arrived: always a whole message, so EndOfMessage is true.</summary>
+    /// <summary>What arrived: always a whole message.</summary>
     public interface IWebSocketReceiveResult
     {
         int Count { get; }
-
-        bool EndOfMessage { get; }
-
-        WebSocketMessageType MessageType { get; }
     }
 
     /// <summary>
     /// Accepts WebSocket connections on one path and hands each whole message to
-    /// OnMessageReceivedAsync. Exceptions from the overridable methods are swallowed, leaving the
-    /// socket open; sends to a client that has gone are dropped.
+    /// OnMessageReceivedAsync. Exceptions from it are swallowed, leaving the socket open.
     /// </summary>
     public abstract class WebSocketModule : IWebModule
     {
         private const string HandshakeGuid = "258EAFA5-E914-47DA-95CA-C5AB0DC85B11";
-        private readonly ConcurrentDictionary<string, Connection> _clients = new ConcurrentDictionary<string, Connection>();
+        private readonly ConcurrentDictionary<Connection, bool> _clients = new ConcurrentDictionary<Connection, bool>();
         private readonly string _path;
 
         /// <param name="urlPath">The path clients connect to, e.g. "/cid-socket".</param>
@@ -68,29 +58,6 @@ namespace EmbedIO.WebSockets
         /// <summary>Called with each whole message; result.Count is buffer.Length.</summary>
         protected abstract Task OnMessageReceivedAsync(IWebSocketContext context, byte[] buffer, IWebSocketReceiveResult result);
 
-        protected virtual Task OnClientConnectedAsync(IWebSocketContext context)
-        {
-            return Task.CompletedTask;
-        }
-
-        protected virtual Task OnClientDisconnectedAsync(IWebSocketContext context)
-        {
-            return Task.CompletedTask;
-        }
-
-        /// <summary>Sends a text message to one client.</summary>
-        protected Task SendAsync(IWebSocketContext context, string payload)
-        {
-            return context is Connection connection ? connection.SendAsync(Encoding.GetBytes(payload ?? string.Empty)) : Task.CompletedTask;
-        }
-
-        /// <summary>Sends a text message to every connected client.</summary>
-        protected Task BroadcastAsync(string payload)
-        {
-            var data = Encoding.GetBytes(payload ?? string.Empty);
-            return Task.WhenAll(_clients.Values.Select(c => c.SendAsync(data)));
-        }
-
         async Task IWebModule.HandleRequestAsync(IHttpContext context)
         {
             var http = HttpContextImpl.Of(context);
@@ -106,16 +73,14 @@ namespace EmbedIO.WebSockets
             }
 
             var connection = await AcceptAsync(http).ConfigureAwait(false);
-            _clients[connection.Id] = connection;
+            _clients[connection] = true;
             try
             {
-                await Guard(() => OnClientConnectedAsync(connection)).ConfigureAwait(false);
                 await ReceiveAsync(connection).ConfigureAwait(false);
             }
             finally
             {
-                _clients.TryRemove(connection.Id, out _);
-                await Guard(() => OnClientDisconnectedAsync(connection)).ConfigureAwait(false);
+                _clients.TryRemove(connection, out _);
                 connection.Abort();
             }
         }
@@ -123,21 +88,9 @@ namespace EmbedIO.WebSockets
         /// <summary>Drops every connection; called when the server is disposed.</summary>
         internal void CloseAll()
         {
-            foreach (var connection in _clients.Values)
+            foreach (var connection in _clients.Keys)
             {
                 connection.Abort();
-            }
-        }
-
-        private static async Task Guard(Func<Task> action)
-        {
-            try
-            {
-                await action().ConfigureAwait(false);
-            }
-            catch (Exception)
-            {
-                // An error in the module's own code leaves the server and the socket running.
             }
         }
 
@@ -165,8 +118,14 @@ namespace EmbedIO.WebSockets
 
                     var data = message.ToArray();
                     message.SetLength(0);
-                    var result = new ReceiveResult(data.Length, received.MessageType);
-                    await Guard(() => OnMessageReceivedAsync(connection, data, result)).ConfigureAwait(false);
+                    try
+                    {
+                        await OnMessageReceivedAsync(connection, data, new ReceiveResult(data.Length)).ConfigureAwait(false);
+                    }
+                    catch (Exception)
+                    {
+                        // An error in the module's own code leaves the server and the socket running.
+                    }
                 }
             }
             catch (Exception)
@@ -178,12 +137,11 @@ namespace EmbedIO.WebSockets
         private async Task<Connection> AcceptAsync(HttpContextImpl http)
         {
             var listenerContext = http.Listener;
-            var remote = listenerContext.Request.RemoteEndPoint;
             try
             {
                 var accepted = await listenerContext.AcceptWebSocketAsync(null).ConfigureAwait(false);
                 http.Done = true;
-                return new Connection(accepted.WebSocket, remote, null);
+                return new Connection(accepted.WebSocket, null);
             }
             catch (NotImplementedException)
             {
@@ -225,66 +183,34 @@ namespace EmbedIO.WebSockets
             await stream.WriteAsync(head, 0, head.Length).ConfigureAwait(false);
             await stream.FlushAsync().ConfigureAwait(false);
             var socket = (WebSocket)create.Invoke(null, new object[] { stream, true, null, KeepAlive });
-            return new Connection(socket, remote, tcp);
+            return new Connection(socket, tcp);
         }
 
         private sealed class ReceiveResult : IWebSocketReceiveResult
         {
-            internal ReceiveResult(int count, WebSocketMessageType messageType)
+            internal ReceiveResult(int count)
             {
                 Count = count;
-                MessageType = messageType;
             }
 
             public int Count { get; }
-
-            public bool EndOfMessage => true;
-
-            public WebSocketMessageType MessageType { get; }
         }
 
         private sealed class Connection : IWebSocketContext
         {
-            private readonly SemaphoreSlim _sendLock = new SemaphoreSlim(1, 1);
             private readonly Socket _tcp;
 
-            internal Connection(WebSocket socket, IPEndPoint remoteEndPoint, Socket tcp)
+            internal Connection(WebSocket socket, Socket tcp)
             {
                 Socket = socket;
-                RemoteEndPoint = remoteEndPoint;
                 _tcp = tcp;
             }
 
-            public string Id { get; } = Guid.NewGuid().ToString("N");
-
-            public IPEndPoint RemoteEndPoint { get; }
-
             internal WebSocket Socket { get; }
-
-            internal async Task SendAsync(byte[] data)
-            {
-                await _sendLock.WaitAsync().ConfigureAwait(false);
-                try
-                {
-                    if (Socket.State == WebSocketState.Open)
-                    {
-                        await Socket.SendAsync(new ArraySegment<byte>(data), WebSocketMessageType.Text, true, CancellationToken.None).ConfigureAwait(false);
-                    }
-                }
-                catch (Exception)
-                {
-                    // The client has gone; its receive loop ends the connection.
-                }
-                finally
-                {
-                    _sendLock.Release();
-                }
-            }
 
             /// <summary>Answers the client's close frame.</summary>
             internal async Task CloseAsync()
             {
-                await _sendLock.WaitAsync().ConfigureAwait(false);
                 try
                 {
                     await Socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None).ConfigureAwait(false);
@@ -292,10 +218,6 @@ namespace EmbedIO.WebSockets
                 catch (Exception)
                 {
                     // Already closed.
-                }
-                finally
-                {
-                    _sendLock.Release();
                 }
             }
 

@@ -5,8 +5,7 @@
  * It is written only from how the program calls it; it talks to no service. It answers a QR
  * token from a small table file instead:
  *
- *   qr_tokens.txt beside this library (or the file named by the environment variable
- *   NHIS_QR_TABLE), UTF-8, one entry a line:  token<TAB>resident number<TAB>name
+ *   qr_tokens.txt beside this library, UTF-8, one entry a line:  token<TAB>resident number<TAB>name
  *   Blank lines and lines starting with '#' are skipped.
  *
  * Calls (strings are char* in UTF-8, as Mono marshals them by default):
@@ -14,7 +13,7 @@
  *   short WS_Qualify(url)            answers the request from the table; 1 = a reply is ready
  *                                    (also for an unknown token, which gets an error messagecode),
  *                                    negative = no reply (no token given, table not readable)
- *   short WS_Approval(url), WS_Cancel(url)   not used by the program: always -1
+ *   (WS_Approval and WS_Cancel, declared in ClsWebServiceDLL.cs but never called, are left out)
  *   int   WS_GetValue(seq, key, buf) copies reply value `key` of record `seq` (only record 1) into
  *                                    buf (the caller gives 1024 chars; at most 1023 bytes are
  *                                    written plus NUL) and returns its length in bytes; an
@@ -88,14 +87,9 @@ static int list_set(ItemList *list, const char *key, const char *value)
     return 1;
 }
 
-/* The table file: $NHIS_QR_TABLE, else qr_tokens.txt in the folder of this library. */
+/* The table file: qr_tokens.txt in the folder of this library. */
 static void table_path(char *path, size_t size)
 {
-    const char *env = getenv("NHIS_QR_TABLE");
-    if (env != NULL && env[0] != '\0') {
-        copy_text(path, size, env);
-        return;
-    }
     Dl_info info;
     const char *dir_end = NULL;
     if (dladdr((void *)&table_path, &info) && info.dli_fname != NULL)
@@ -200,18 +194,6 @@ short WS_Qualify(const char *url)
     request_items.count = 0; /* the request is used up; the next one starts empty */
     pthread_mutex_unlock(&state_lock);
     return rc;
-}
-
-short WS_Approval(const char *url)
-{
-    (void)url;
-    return -1; /* not part of the stand-in */
-}
-
-short WS_Cancel(const char *url)
-{
-    (void)url;
-    return -1; /* not part of the stand-in */
 }
 
 int WS_GetValue(int seq, const char *key, char *value)
