@@ -78,18 +78,11 @@ sealed class HttpStubs
     /// Throws JsonException when the text is not JSON.</summary>
     public static JsonNode Parse(string body) => JsonNode.Parse(body, In);
 
-    /// <summary>A request value as text: strings as they are, true/false as "Y"/"N", numbers as written,
-    /// a missing key or null as null.</summary>
+    /// <summary>A request value as text: strings as they are, numbers as written, a missing key or null as null.</summary>
     public static string Text(JsonObject obj, string key)
     {
         var node = obj?[key];
         if (node == null) return null;
-        return node.GetValueKind() switch
-        {
-            JsonValueKind.String => node.GetValue<string>(),
-            JsonValueKind.True => "Y",
-            JsonValueKind.False => "N",
-            _ => node.ToJsonString()
-        };
+        return node.GetValueKind() == JsonValueKind.String ? node.GetValue<string>() : node.ToJsonString();
     }
 }

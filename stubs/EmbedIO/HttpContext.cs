@@ -116,14 +116,7 @@ namespace EmbedIO
         /// <summary>Sends the text as the whole reply, with the status code already set.</summary>
         public static Task SendStringAsync(this IHttpContext context, string content, string contentType, Encoding encoding)
         {
-            encoding = encoding ?? Utf8;
-            var type = string.IsNullOrEmpty(contentType) ? "text/plain" : contentType;
-            if (type.IndexOf("charset=", StringComparison.OrdinalIgnoreCase) < 0)
-            {
-                type += "; charset=" + encoding.WebName;
-            }
-
-            return HttpContextImpl.Of(context).SendAsync(encoding.GetBytes(content ?? string.Empty), type);
+            return HttpContextImpl.Of(context).SendAsync(encoding.GetBytes(content ?? string.Empty), contentType + "; charset=" + encoding.WebName);
         }
 
         /// <summary>Sends the object as JSON (Newtonsoft.Json), with the status code already set.</summary>

@@ -2,7 +2,6 @@
 // written for this project with only the members the program calls.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
@@ -124,37 +123,10 @@ namespace EmbedIO.WebApi
             }
         }
 
+        /// <summary>A "{name}" segment's text for the parameter of that name, else the query string.</summary>
         private static object Bind(ParameterInfo parameter, Dictionary<string, string> routeValues, HttpContextImpl context)
         {
-            var type = parameter.ParameterType;
-            if (routeValues.TryGetValue(parameter.Name, out var text))
-            {
-                if (type == typeof(string))
-                {
-                    return text;
-                }
-
-                try
-                {
-                    return Convert.ChangeType(text, Nullable.GetUnderlyingType(type) ?? type, CultureInfo.InvariantCulture);
-                }
-                catch (Exception ex) when (ex is FormatException || ex is InvalidCastException || ex is OverflowException)
-                {
-                    throw new HttpException(400);
-                }
-            }
-
-            if (type.IsAssignableFrom(typeof(Dictionary<string, string>)))
-            {
-                return context.QueryDictionary();
-            }
-
-            if (parameter.HasDefaultValue)
-            {
-                return parameter.DefaultValue;
-            }
-
-            return type.IsValueType ? Activator.CreateInstance(type) : null;
+            return routeValues.TryGetValue(parameter.Name, out var text) ? text : (object)context.QueryDictionary();
         }
 
         private sealed class Route
