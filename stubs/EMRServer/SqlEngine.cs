@@ -113,8 +113,8 @@ static class TSql
         s = Concatenation(s);
         s = Regex.Replace(s, @"\bISNULL\s*\(", "IFNULL(", IC);
         s = Regex.Replace(s, @"\b(DATEADD|DATEDIFF)\s*\(\s*([A-Za-z]+)\s*,", "$1('$2',", IC);
-        s = Regex.Replace(s, @"\bCONVERT\s*\(\s*(\w+)\s*(?:\(\s*(\w+)\s*\))?\s*,",
-            m => $"CONVERT('{m.Groups[1].Value}', {(int.TryParse(m.Groups[2].Value, out int n) ? n : -1)},", IC);
+        s = Regex.Replace(s, @"\bCONVERT\s*\(\s*\w+\s*(?:\(\s*(\w+)\s*\))?\s*,",
+            m => $"CONVERT({(int.TryParse(m.Groups[1].Value, out int n) ? n : -1)},", IC);
         s = CastToText(s);
         s = Top(s);
         s = Regex.Replace(s, @"\[([\p{L}\p{N}_]+)\]\s*\(", "$1(");
@@ -306,9 +306,9 @@ static class SqlFunctions
                 throw new ArgumentException($"DATEDIFF: unsupported datepart {unit}");
             return (object)(long)(b.Date - a.Date).TotalDays;
         });
-        // CONVERT(varchar(n), value, style); the rewrite turns CONVERT(varchar(10), x, 120) into CONVERT('varchar', 10, x, 120).
+        // CONVERT(varchar(n), value, style); the rewrite turns CONVERT(varchar(10), x, 120) into CONVERT(10, x, 120).
         // Style 8 / 108 gives the time (HH:mm:ss), any other the date and time (120: yyyy-MM-dd HH:mm:ss).
-        db.CreateFunction("CONVERT", (object type, object length, object v, object style) =>
+        db.CreateFunction("CONVERT", (object length, object v, object style) =>
         {
             if (IsNull(v)) return null;
             string s = TryDate(v, out var d, out _)
