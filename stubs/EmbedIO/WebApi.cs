@@ -53,6 +53,14 @@ namespace EmbedIO.WebApi
             {
                 foreach (RouteAttribute attribute in method.GetCustomAttributes(typeof(RouteAttribute), true))
                 {
+                    // As in EmbedIO, a parameter that is neither a "{name}" segment nor marked
+                    // [QueryField] cannot be bound, so the controller is refused here.
+                    var unbound = method.GetParameters().FirstOrDefault(p => !attribute.Route.Contains("{" + p.Name + "}") && !p.IsDefined(typeof(QueryFieldAttribute)));
+                    if (unbound != null)
+                    {
+                        throw new InvalidOperationException($"Parameter {unbound.Name} of {method.Name} is not a route parameter and has no [QueryField].");
+                    }
+
                     _routes.Add(new Route(attribute.Verb, attribute.Route, method, () => factory()));
                 }
             }
@@ -123,7 +131,7 @@ namespace EmbedIO.WebApi
             }
         }
 
-        /// <summary>A "{name}" segment's text for the parameter of that name, else the query string.</summary>
+        /// <summary>A "{name}" segment's text for the parameter of that name, else (a [QueryField]) the query string.</summary>
         private static object Bind(ParameterInfo parameter, Dictionary<string, string> routeValues, HttpContextImpl context)
         {
             return routeValues.TryGetValue(parameter.Name, out var text) ? text : (object)context.QueryDictionary();

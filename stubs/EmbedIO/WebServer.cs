@@ -67,10 +67,10 @@ namespace EmbedIO
         }
 
         /// <summary>
-        /// Starts listening before returning (a busy port throws here), then serves requests until
-        /// the server is disposed; the task then completes.
+        /// Starts listening before returning (a busy port faults the task, as in EmbedIO), then
+        /// serves requests until the server is disposed; the task then completes.
         /// </summary>
-        public Task RunAsync()
+        public async Task RunAsync()
         {
             if (_disposed)
             {
@@ -78,7 +78,7 @@ namespace EmbedIO
             }
 
             _listener.Start();
-            return AcceptLoopAsync();
+            await AcceptLoopAsync().ConfigureAwait(false);
         }
 
         public void Dispose()

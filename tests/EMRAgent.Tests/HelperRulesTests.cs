@@ -27,6 +27,14 @@ namespace EMRAgent.Tests
         }
 
         [Fact]
+        public void ResidentNumberDatesNeedOnlyTheFrontPart()
+        {
+            Assert.Equal("1985-03-15", "850315".JuminToDate(""));
+            Assert.Equal("1985년 03월 15일", "850315".JuminFormat(""));
+            Assert.Equal("2001-02-28", "010228".JuminToDate("4567890"));
+        }
+
+        [Fact]
         public void IsNumericAcceptsDigitsOnly()
         {
             Assert.True(InputHelper.IsNumeric("31600123"));

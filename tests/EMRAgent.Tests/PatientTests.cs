@@ -41,6 +41,9 @@ namespace EMRAgent.Tests
                     var reply = await Post("Patient/GetPatient", new { PAT_ID = E(id), ID_GB = kind });
                     Assert.Equal("홍길동", AgentApi.Data<List<Patient>>(reply).Single().PAT_NM);
                 }
+                // Any other ID type is a phone lookup, never the whole patient list.
+                var other = await Post("Patient/GetPatient", new { PAT_ID = E(phone), ID_GB = "CHART" });
+                Assert.Equal("홍길동", AgentApi.Data<List<Patient>>(other).Single().PAT_NM);
                 Assert.Equal("EMPTY", (await Post("Patient/GetPatient", new { PAT_ID = E("999"), ID_GB = "PID" })).RESULT);
                 var (status, _) = await AgentApi.Call(HttpMethod.Post, "Patient/GetPatient", new { PAT_ID = "", ID_GB = "PID" });
                 Assert.Equal(400, status);
@@ -80,6 +83,18 @@ namespace EMRAgent.Tests
                 // Patient 1 (by phone) is checked in today already.
                 var byPhone = await Post("Patient/AddRetreatment", new { PAT_ID = E("010-1111-2222"), ID_GB = "HP" });
                 Assert.Equal("중복접수", byPhone.TITLE);
+            }
+        }
+
+        [Fact]
+        public async Task DentWebPatientCarriesTheDoctorsDepartment()
+        {
+            EmrServer.LoadIni("Dentweb");
+            using (new AgentApi())
+            {
+                // Patient 2's doctor is 이하늘 of 보존과 (department 1).
+                var patient = AgentApi.Data<List<Patient>>(await Post("Patient/GetPatient", new { PAT_ID = E("2"), ID_GB = "PID" })).Single();
+                Assert.Equal(("이하늘", "1", "보존과"), (patient.DR_NM, patient.DEPT_CD, patient.DEPT_NM));
             }
         }
 

@@ -78,6 +78,13 @@ namespace EMRAgent.Tests
                 var wednesday = await Times("1", M.AddDays(2));
                 Assert.Equal(("N", "저녁시간"), (wednesday["18:00"].ISRESERVE_YN, wednesday["18:00"].SCH_MEMO));
                 Assert.All((await Times("2", M.AddDays(2))).Values, t => Assert.Equal("N", t.ISRESERVE_YN));
+                // The clinic's weekly closed day and its holiday list their slots, all closed.
+                foreach (var closed in new[] { M.AddDays(-1), M.AddDays(3) })
+                {
+                    var slots = await Times("1", closed);
+                    Assert.Equal("N", slots["09:00"].ISRESERVE_YN);
+                    Assert.All(slots.Values, t => Assert.Equal("N", t.ISRESERVE_YN));
+                }
 
                 var (status, _) = await AgentApi.Call(HttpMethod.Post, "Reservation/GetTimesByDoct", new { DEPT_CD = "1", DR_CD = "1", YEAR = "2026", MONTH = "12", DAY = "32" });
                 Assert.Equal(400, status);

@@ -33,7 +33,7 @@ namespace EMRAgent.Tests
                 Assert.Equal("WebServer IP주소가 입력되지 않았습니다.", SettingsPage<UcWebServerSetting>.MessageOf(ui.Page.Save));
                 Assert.Equal(before, File.ReadAllText(TestIni.PathOf()));
 
-                ui.Control<CheckEdit>("chkFixedIP").Checked = false;
+                ui.Control<TextEdit>("txtServerIP").Text = "127.0.0.1";
                 programs.FindComboBoxEdit(EMRProgram.Dentweb);
                 ui.Control<TextEdit>("txtEMRPort").Text = "1436";
                 Assert.Null(SettingsPage<UcWebServerSetting>.MessageOf(ui.Page.Save));
@@ -42,6 +42,12 @@ namespace EMRAgent.Tests
                 Assert.Equal("Dentweb", ini.Get("Hosptal", "EMRProgram", ""));
                 Assert.Equal("1436", ini.Get("EMRServer", "Port", ""));
                 Assert.Equal(EMRProgram.Dentweb, Configs.EMRProgram);
+                Assert.True(Configs.EMRAgent.IsFixedIP);
+                Assert.True(Program.wsEMR.IsRunning);
+
+                // Turning the service off asks first; Cancel leaves the server running.
+                ui.Control<ComboBoxEdit>("cboCRMServices").FindComboBoxEdit(EasyDeskService.None);
+                Assert.StartsWith("EasyDesk서비스를 사용 안 함으로", SettingsPage<UcWebServerSetting>.MessageOf(ui.Page.Save));
                 Assert.True(Program.wsEMR.IsRunning);
                 Program.wsEMR.StopWebServer();
             }
@@ -56,6 +62,7 @@ namespace EMRAgent.Tests
                 Assert.Equal("10", ui.Control<TextEdit>("txtWaitingListSendInterval").Text);
                 ui.Control<TextEdit>("txtHosptalInfoUpdateInterval").Text = "abc";
                 ui.Control<TextEdit>("txtWaitingListSendInterval").Text = "20";
+                ui.Control<TextEdit>("txtCallPatientCheckInterval").Text = "7";
                 ui.Control<TextEdit>("txtCertificatePassword").Text = "비밀번호";
                 ui.Control<TextEdit>("txtProxyClientPath").Text = "/no/such/ClientProxy.exe";
                 ui.Page.Save();
@@ -65,6 +72,7 @@ namespace EMRAgent.Tests
                 Assert.NotEqual("비밀번호", ini.Get("NHISLink", "PCP", ""));
                 Assert.Equal(@"C:\Program Files (x86)\SoftForum\ClientProxy\ClientProxy.exe", ui.Control<TextEdit>("txtProxyClientPath").Text);
                 Assert.Equal(20, Configs.OperatingOption.WaitingListSendInterval);
+                Assert.Equal(7, Configs.OperatingOption.CallPatientCheckInterval);
                 Assert.Equal("비밀번호", Configs.NHISLinkCfg.PublicCertificatePassword);
             }
         }

@@ -56,6 +56,14 @@ namespace EMRAgent.Tests
                     Assert.Equal(400, status);
                     Assert.Equal("EXCEPTION", reply.RESULT);
                 }
+
+                // A body that fails to parse is an internal error: the reply names no exception.
+                foreach (var route in new[] { "Common/GetListOfVisitDate", "Common/GetWaitingPati" })
+                {
+                    var response = await AgentApi.Send(HttpMethod.Post, route, "{");
+                    var reply = Newtonsoft.Json.JsonConvert.DeserializeObject<ApiResponse>(await response.Content.ReadAsStringAsync());
+                    Assert.Equal((500, "ERROR", ""), ((int)response.StatusCode, reply.RESULT, reply.MESSAGE_DEBUG));
+                }
             }
         }
 

@@ -32,6 +32,22 @@ namespace EMRAgent.Tests
         }
 
         [Fact]
+        public async Task StartFailsWhileThePortIsTakenAndWorksOnceItIsFree()
+        {
+            LoadIni("Torvevo");
+            var holder = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, AgentApi.Port);
+            holder.Start();
+            using (new AgentApi())
+            {
+                Assert.False(Program.wsEMR.IsRunning);
+                holder.Stop();
+                Program.wsEMR.StartWebServer();
+                Assert.True(Program.wsEMR.IsRunning);
+                Assert.Equal("abc", await (await AgentApi.Send(HttpMethod.Get, "echo/abc")).Content.ReadAsStringAsync());
+            }
+        }
+
+        [Fact]
         public void ServerStaysStoppedWhenTheServiceIsNotUsed()
         {
             LoadIni("None");

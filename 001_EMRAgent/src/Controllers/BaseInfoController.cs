@@ -96,7 +96,7 @@ namespace EMRAgent.Controllers
         }
 
         [Route(HttpVerbs.Get, "/BaseInfo/GetDoctorByDept")]
-        public async Task GetDoctorbyDeptAsync(IDictionary<string, string> queryParameters)
+        public async Task GetDoctorbyDeptAsync([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -132,7 +132,7 @@ namespace EMRAgent.Controllers
         }
 
         [Route(HttpVerbs.Get, "/BaseInfo/GetDoctors")]
-        public async Task GetDoctorsAsync(IDictionary<string, string> queryParameters)
+        public async Task GetDoctorsAsync([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {

@@ -72,11 +72,10 @@ namespace EMRAgent.Controllers
             }
             catch (Exception ex)
             {
-                // Unlike GetWaitingPati, this path neither writes ErrorLog nor logs the reply, and
-                // the exception text and stack trace are sent to the caller.
+                // The exception goes to the error log only; the caller gets the message alone.
+                await APILog.ErrorLog(ex, HttpContext);
                 var message = "진료과별 의사정보를 가져오는 중 오류가 발생했습니다.";
-                var detail = ex.Message + " " + ex.StackTrace;
-                var errorResponse = ApiResponse.Error(message, detail);
+                var errorResponse = ApiResponse.Error(message, "", "알림", "");
                 HttpContext.Response.StatusCode = 500; // Internal Server Error
                 await HttpContext.SendDataAsync(errorResponse);
             }
@@ -121,8 +120,7 @@ namespace EMRAgent.Controllers
             {
                 await APILog.ErrorLog(ex, HttpContext);
                 var message = "병원 목록을 가져오는 중 오류가 발생했습니다.";
-                var detail = ex.Message + " " + ex.StackTrace;
-                var errorResponse = ApiResponse.Error(message, detail);
+                var errorResponse = ApiResponse.Error(message, "", "알림", "");
                 HttpContext.Response.StatusCode = 500; // Internal Server Error
                 await HttpContext.SendDataAsync(errorResponse);
             }

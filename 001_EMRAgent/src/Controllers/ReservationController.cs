@@ -55,10 +55,10 @@ namespace EMRAgent.Controllers
             {
                 //예약 진료과 질의중 오류가 발생했습니다.
                 string message = "예약 진료과 질의중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -67,7 +67,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/GetDaysByDoct")]
-        public async Task GetDaysByDoctAsync(IDictionary<string, string> queryParameters)
+        public async Task GetDaysByDoctAsync([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -143,10 +143,10 @@ namespace EMRAgent.Controllers
             {
                 //의사별 진료가능일자 조회 중 오류가 발생했습니다.
                 string message = "의사별 진료가능일자 조회 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -155,7 +155,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/GetTimesByDoct")]
-        public async Task GetTimesByDoctAsync(IDictionary<string, string> queryParameters)
+        public async Task GetTimesByDoctAsync([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -243,10 +243,10 @@ namespace EMRAgent.Controllers
             {
                 //예약 진료가능시간을 조회 중 오류가 발생했습니다.
                 string message = "예약 진료가능시간을 조회 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -255,7 +255,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/GetReservation")]
-        public async Task GetReservationAsync(IDictionary<string, string> queryParameters)
+        public async Task GetReservationAsync([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -308,10 +308,10 @@ namespace EMRAgent.Controllers
             {
                 //예약정보조회 중 오류가 발생했습니다.
                 string message = "예약정보조회 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -320,7 +320,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/AddReservation")]
-        public async Task AddReservation(IDictionary<string, string> queryParameters)
+        public async Task AddReservation([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -429,10 +429,10 @@ namespace EMRAgent.Controllers
             {
                 //예약등록 중 오류가 발생했습니다.
                 string message = "예약등록 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -441,7 +441,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/UpdateReservation")]
-        public async Task UpdateReservation(IDictionary<string, string> queryParameters)
+        public async Task UpdateReservation([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -572,10 +572,10 @@ namespace EMRAgent.Controllers
             {
                 //예약변경 중 오류가 발생했습니다.
                 string message = "예약변경 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);
@@ -584,7 +584,7 @@ namespace EMRAgent.Controllers
 
 
         [Route(EmbedIO.HttpVerbs.Post, "/Reservation/DeleteReservation")]
-        public async Task DeleteReservation(IDictionary<string, string> queryParameters)
+        public async Task DeleteReservation([QueryField] IDictionary<string, string> queryParameters)
         {
             try
             {
@@ -681,10 +681,10 @@ namespace EMRAgent.Controllers
             {
                 //예약취소 중 오류가 발생했습니다.
                 string message = "예약취소 중 오류가 발생했습니다.";
-                string failresult = ex.Message + " " + ex.StackTrace;
+                await APILog.ErrorLog(ex, HttpContext);
 
 
-                ApiResponse errorResponse = ApiResponse.Error(message, failresult, "알림", "");
+                ApiResponse errorResponse = ApiResponse.Error(message, "", "알림", "");
 
                 HttpContext.Response.StatusCode = 500;
                 await HttpContext.SendDataAsync(errorResponse);

@@ -6,7 +6,6 @@ using EMRAgent.Helpers;
 using EMRAgent.Models;
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using System.Threading.Tasks;
 
 namespace EMRAgent.EasyDesk
@@ -46,9 +45,9 @@ namespace EMRAgent.EasyDesk
                 ApiHp api = new ApiHp(url, headers);
                 // The request body is logged before the post and the reply after it, both tagged
                 // with this method's name.
-                await APILog.EMRLog(pHospital, MethodBase.GetCurrentMethod().Name, true);
+                await APILog.EMRLog(pHospital, nameof(UpdateHospital), true);
                 res = await api.PostAsync<ApiResponse>("/easydesk/updateHospital", pHospital);
-                await APILog.EMRLog(res, MethodBase.GetCurrentMethod().Name, false);
+                await APILog.EMRLog(res, nameof(UpdateHospital), false);
                 // A null reply becomes a failure notice, so callers never receive null.
                 if (res == null)
                 {
@@ -84,9 +83,9 @@ namespace EMRAgent.EasyDesk
                 ApiHp api = new ApiHp(url, headers);
                 // Same log-before and log-after order as the hospital update; the waiting list is
                 // sent as given, with no reshaping.
-                await APILog.EMRLog(body, MethodBase.GetCurrentMethod().Name, true);
+                await APILog.EMRLog(body, nameof(UpdateWaiting), true);
                 res = await api.PostAsync<ApiResponse>("/easydesk/updateWaitingPati", body);
-                await APILog.EMRLog(res, MethodBase.GetCurrentMethod().Name, false);
+                await APILog.EMRLog(res, nameof(UpdateWaiting), false);
                 // A null reply becomes a failure notice.
                 if (res == null)
                 {
@@ -117,9 +116,9 @@ namespace EMRAgent.EasyDesk
             {
                 ApiHp api = new ApiHp(url, headers);
                 // The called patient is sent as given and logged on both sides of the post.
-                await APILog.EMRLog(body, MethodBase.GetCurrentMethod().Name, true);
+                await APILog.EMRLog(body, nameof(UpdateCallPati), true);
                 res = await api.PostAsync<ApiResponse>("/easydesk/updateCallPati", body);
-                await APILog.EMRLog(res, MethodBase.GetCurrentMethod().Name, false);
+                await APILog.EMRLog(res, nameof(UpdateCallPati), false);
                 // A null reply becomes a failure notice, so callers never receive null.
                 if (res == null)
                 {

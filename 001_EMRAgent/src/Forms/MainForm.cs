@@ -222,14 +222,16 @@ namespace EMRAgent.Forms
 
 		private async void TmEasyDeskSender_Elapsed(object sender, ElapsedEventArgs e)
 		{
+			// Marshalled before the try, so only the UI-thread run restarts the one-shot timer in
+			// finally, once its send is done.
+			if (this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(() => { TmEasyDeskSender_Elapsed(sender, e); }));
+				return;
+			}
+
 			try
 			{
-				if (this.InvokeRequired)
-				{
-					this.Invoke(new MethodInvoker(() => { TmEasyDeskSender_Elapsed(sender, e); }));
-					return;
-				}
-
 				if (Configs.CRMService == EasyDeskService.None)
 				{
 					return;
@@ -388,7 +390,10 @@ namespace EMRAgent.Forms
 				Program.wsEMR.IsRunningChanged += WsEMR_IsRunningChanged;
 				Program.wsEMR.StartWebServer();
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				Log.Error(ex.ToString());
+			}
 		}
 
 		private void WsEMR_IsRunningChanged(object sender, EventArgs e)
@@ -409,14 +414,17 @@ namespace EMRAgent.Forms
 						if (ModulesInfo.GetItem(tag) == null)
 						{
 							// The tag must match a class name under EMRAgent.UC. An element with a
-							// null Tag throws here, and the catch swallows it.
+							// null Tag throws here, and the catch logs it.
 							ModulesInfo.Add(new ModuleInfo(tag, $"EMRAgent.UC.{tag}"));
 						}
 						await LoadModuleAsync(ModulesInfo.GetItem(tag));
 					}
 				}
 			}
-			catch { }
+			catch (Exception ex)
+			{
+				Log.Error(ex.ToString());
+			}
 		}
 
 		protected override void OnFormClosing(FormClosingEventArgs e)

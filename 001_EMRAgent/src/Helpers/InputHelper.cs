@@ -331,10 +331,11 @@ namespace EMRAgent.Helpers
                     break;
 
                 case VbStrConvEnum.vbFromUnicode:
-                    // The ANSI bytes are re-read as UTF-16, packing two ANSI bytes into each char.
-                    // The unmanaged buffer is freed right after the copy.
+                    // The ANSI bytes are re-read as UTF-16, packing two ANSI bytes into each char;
+                    // an odd last byte is paired with the terminating zero. The unmanaged buffer is
+                    // freed right after the copy.
                     IntPtr pnt = Marshal.StringToHGlobalAnsi(str);
-                    cstr = Marshal.PtrToStringUni(pnt);
+                    cstr = Marshal.PtrToStringUni(pnt, (Encoding.Default.GetByteCount(str) + 1) / 2);
                     Marshal.FreeHGlobal(pnt);
                     break;
 
@@ -372,7 +373,11 @@ namespace EMRAgent.Helpers
             if (bArr.Length <= byteCount)
                 return str;
 
-            return koreaCP.GetString(bArr, 0, byteCount);
+            // A two-byte character that the cut would split is left out whole.
+            int length = str.Length;
+            while (koreaCP.GetByteCount(str.Substring(0, length)) > byteCount)
+                length--;
+            return str.Substring(0, length);
         }
 
         /// <summary>
@@ -387,7 +392,7 @@ namespace EMRAgent.Helpers
             if (jumin1.Length == 6)
             {
                 string tmp;
-                if (jumin2.Substring(0, 1) == "3" || jumin2.Substring(0, 1) == "4")
+                if (jumin2.StartsWith("3") || jumin2.StartsWith("4"))
                 {
                     tmp = "20" + jumin1.Substring(0, 6);
                 }
@@ -431,7 +436,7 @@ namespace EMRAgent.Helpers
             if (jumin1.Length == 6)
             {
                 string tmp;
-                if (jumin2.Substring(0, 1) == "3" || jumin2.Substring(0, 1) == "4")
+                if (jumin2.StartsWith("3") || jumin2.StartsWith("4"))
                 {
                     tmp = "20" + jumin1.Substring(0, 6);
                 }
@@ -767,7 +772,7 @@ namespace EMRAgent.Helpers
 
                         rtn = part1 + seperator + part2 + seperator + part3;
                     }
-                    else if (phone2.Length > 16)
+                    else if (phone2.Length >= 16)
                     {
                         part1 = phone2.Substring(0, 3);
                         part2 = phone2.Substring(3, 4);
@@ -1069,8 +1074,8 @@ namespace EMRAgent.Helpers
                 number /= 10;
             }
 
-            if (retStr.StartsWith("한십"))
-                retStr = retStr.Replace("한십", "열");
+            if (retStr.StartsWith("일십"))
+                retStr = retStr.Replace("일십", "열");
 
             retStr += suffix; //이 뒤에 "건"을 붙임
 

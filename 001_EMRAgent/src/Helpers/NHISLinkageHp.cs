@@ -49,9 +49,8 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// Starts the proxy and the sign checker, then sends an M1 message with the QR code as
         /// sujinjaJuminNo. Returns null when the proxy is not running, the send fails, or the
-        /// returned sujinjaJuminNo is the QR code itself or not all digits. When an exception
-        /// occurs, it is logged and the method returns whatever qrIssueResult held at that point,
-        /// which can be a non-null empty object.
+        /// returned sujinjaJuminNo is the QR code itself or not all digits. An exception is logged
+        /// and also gives null.
         /// </summary>
         public NHISMessage QRCodeVerification(string qrCode)
         {
@@ -60,7 +59,8 @@ namespace EMRAgent.Helpers
             // The local IPv4 is sent as clientInfo. This call is outside the try block, so a
             // missing IPv4 throws to the caller.
             string internalIPAddress = IPHelper.GetInternalIPAddress();
-            var appPath = Configs.NHISLinkCfg.XecureProxyClientPath;
+            // A blank path means the default install path, as in RunProxy.
+            var appPath = string.IsNullOrWhiteSpace(Configs.NHISLinkCfg.XecureProxyClientPath) ? @"C:\Program Files (x86)\SoftForum\ClientProxy\ClientProxy.exe" : Configs.NHISLinkCfg.XecureProxyClientPath;
             try
             {
                 OperateHp.RunApp(appPath);
@@ -128,7 +128,7 @@ namespace EMRAgent.Helpers
             catch (Exception ex)
             {
                 Log.Error(ex.ToString());
-
+                qrIssueResult = null;
             }
             finally
             {

@@ -57,6 +57,8 @@ namespace EMRAgent.Helpers
 
                 if (this.server == null || !_isRunning)
                 {
+                    // A server left by a failed start still holds its listener and socket module.
+                    this.server?.Dispose();
                     Program.cidWebSocket = new WebSocketHp("/cid-socket");
                     this.server = new WebServer($"http://localhost:{port}/", $"http://127.0.0.1:{port}/")
                         .WithCors(ORIGINS, "*", "*")
@@ -69,11 +71,12 @@ namespace EMRAgent.Helpers
                             .WithController(() => new EMRAgent.Controllers.CommonController()))
                         .WithModule(Program.cidWebSocket);
                 }
-                this.server.RunAsync();
-                Task.Delay(500);
+                Program.emrSQL = new SQLHp();
+                // A start that fails (e.g. the port is taken) faults the task within the wait and
+                // throws here, so IsRunning stays false.
+                this.server.RunAsync().Wait(500);
                 IsRunning = true;
                 Log.Information("WebServer 시작됨.");
-                Program.emrSQL = new SQLHp();
             }
             catch (Exception e)
             {

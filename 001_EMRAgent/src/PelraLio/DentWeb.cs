@@ -615,25 +615,32 @@ namespace EMRAgent.PelraLio
                 return new HospitalTimeTable();
 
             List<HospitalHoliday> hospitalHolidays = await GetHospitalHolidays(closedDay.ToString("yyyyMMdd"), closedDay.ToString("yyyyMMdd"));
+            var weekdayTimeTable = GetWeekdayTimeTable(timeTable, closedDay);
 
             // Order matters: a listed holiday wins over a regular closing day, which wins over the
-            // weekday hours. Holiday tables carry no open or close times, so HOSP_OPEN_TM stays
-            // empty for them.
+            // weekday hours. Holiday tables keep the day's reservation hours, so their slots can
+            // still be listed, all closed.
             if (hospitalHolidays.Any())
                 return new HospitalTimeTable()
                 {
                     HOLIDAY_YN = "Y",
-                    HOLIDAY_NM = hospitalHolidays[0].HolidayName
+                    HOLIDAY_NM = hospitalHolidays[0].HolidayName,
+                    RSV_TERM = weekdayTimeTable.RSV_TERM,
+                    RSV_OPEN_TM = weekdayTimeTable.RSV_OPEN_TM,
+                    RSV_CLOSE_TM = weekdayTimeTable.RSV_CLOSE_TM
                 };
             // The regular-holiday string uses the "a+b;a+b" format parsed by IsRegularHoliday.
             if (IsRegularHoliday(closedDay, timeTable.sz정기휴무일))
                 return new HospitalTimeTable()
                 {
                     HOLIDAY_YN = "Y",
-                    HOLIDAY_NM = "정기휴진"
+                    HOLIDAY_NM = "정기휴진",
+                    RSV_TERM = weekdayTimeTable.RSV_TERM,
+                    RSV_OPEN_TM = weekdayTimeTable.RSV_OPEN_TM,
+                    RSV_CLOSE_TM = weekdayTimeTable.RSV_CLOSE_TM
                 };
 
-            return GetWeekdayTimeTable(timeTable, closedDay);
+            return weekdayTimeTable;
         }
 
         private async Task<TB_진료시간설정> GetWeeklyTimeTable()
@@ -1345,7 +1352,7 @@ namespace EMRAgent.PelraLio
 	                          ,C.[sz부서] as DEPT_NM
                           FROM [DentWeb].[dbo].[PUB_V환자정보] A
                           LEFT OUTER JOIN [DentWeb].[dbo].[PUB_V직원정보] B ON A.n담당의사 = B.nID
-                          LEFT OUTER JOIN [DentWeb].[dbo].[TB_직원소속부서분류] C ON B.nID = C.nID";
+                          LEFT OUTER JOIN [DentWeb].[dbo].[TB_직원소속부서분류] C ON B.n소속부서 = C.nID";
 
             switch (reqBody.ID_GB)
             {
@@ -1361,7 +1368,9 @@ namespace EMRAgent.PelraLio
                     parameters.Add(new SqlParameter("@pid", InputHelper.GetNum(reqBody.PAT_ID, 1, int.MaxValue)));
                     break;
                 case "HP":
-                    // Phone numbers are compared with hyphens removed on both sides.
+                default:
+                    // Phone numbers are compared with hyphens removed on both sides. Any other ID
+                    // type is a phone lookup too, as in AcceptDentwebEXE.
                     sqlQuery += @" WHERE REPLACE([sz휴대폰번호],'-','') = @pid";
                     parameters.Add(new SqlParameter("@pid", reqBody.PAT_ID.Replace("-", "")));
                     break;
@@ -1802,7 +1811,7 @@ namespace EMRAgent.PelraLio
             var rtn = new List<DoctorTimeSchedule>();
 
             // Throws if RSV_OPEN_TM is empty, which is why callers check HOSP_OPEN_TM first.
-            // Holiday tables carry no hours, so this would fail for them.
+            // Holiday tables carry the day's reservation hours for this.
             DateTime curStartT = DateTime.ParseExact(timeTable.RSV_OPEN_TM, "HH:mm", null);
             DateTime endT = DateTime.ParseExact(timeTable.RSV_CLOSE_TM, "HH:mm", null);
             int term = InputHelper.GetNum(timeTable.RSV_TERM, 1, 1000);
@@ -2168,7 +2177,7 @@ namespace EMRAgent.PelraLio
             }
         }
 
-        private async Task<bool> IsReservationDuplicate(DateTime rsvDate, TimeSpan rsvTime, TimeSpan rsvTimeEnd, int dr_cd)
+        private async Task<bool> IsReservationDuplicate(DateTime rsvDate, TimeSpan rsvTime, TimeSpan rsvTimeEnd, int dr_cd, int rsvID = 0)
         {
             var sqlQuery = @"SELECT count(*)
                         FROM (
@@ -2188,19 +2197,22 @@ namespace EMRAgent.PelraLio
 	                              ,A.[sz전화]
 	                          FROM [DentWeb].[dbo].[PUB_V예약정보] A
 	                          WHERE [sz예약시각] like @rsvDate +'%'
-	                          AND [n담당의사] = @dr_cd) AA
+	                          AND [n담당의사] = @dr_cd
+	                          AND A.[nID] <> @rsvID) AA
                         WHERE AA.StartTM <= @rsvTimeEnd
                         AND   AA.EndTM >= @rsvTime";
 
             var parameters = new SqlParameter[]{
                 new SqlParameter("@rsvDate",rsvDate.ToString("yyyyMMdd"))
                 ,new SqlParameter("@dr_cd",dr_cd)
+                ,new SqlParameter("@rsvID",rsvID)
                 ,new SqlParameter("@rsvTimeEnd",rsvTimeEnd.ToString(@"hh\:mm"))
                 ,new SqlParameter("@rsvTime",rsvTime.ToString(@"hh\:mm"))
             };
 
             // The count is cast straight to int; any existing booking for that doctor that
-            // overlaps the requested time counts as a duplicate.
+            // overlaps the requested time counts as a duplicate, except the one being changed
+            // (rsvID).
             return ((int)await Program.emrSQL.ExecuteScalarAsync(sqlQuery, parameters)) > 0;
         }
 
@@ -2309,7 +2321,7 @@ namespace EMRAgent.PelraLio
                 }
 
                 //복합적으로 기존 예약시간에 걸려있는지 겹쳐있는지 여부를 판단하여...
-                if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, dr_cd))
+                if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, dr_cd, InputHelper.GetNum(reqBody.RSV_ID, 1, int.MaxValue)))
                 {
                     resvs = await GetReservations(rsvDateTime.ToString("yyyyMMddHHmm"), rsvDateTime.ToString("yyyyMMddHHmm"), dr_cd.ToString());
                     if (resvs == null || !resvs.Any())

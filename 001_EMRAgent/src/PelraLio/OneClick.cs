@@ -99,7 +99,7 @@ namespace EMRAgent.PelraLio
                     COMP_ID      = Configs.EMRProgram.ToString(),
                     HOSP_IP      = hospIP,
                     HOSP_PORT    = Configs.EMRAgent.Port,
-                    HOSP_MEMO    = hospTimeTable.HOLIDAY_NM,
+                    HOSP_MEMO    = hospTimeTable?.HOLIDAY_NM,
                     HOSP_TIME_INFO = hospTimeTable
                 }).ToList();
 
@@ -165,7 +165,7 @@ namespace EMRAgent.PelraLio
                     COMP_ID      = Configs.EMRProgram.ToString(),
                     HOSP_IP      = hospIP,
                     HOSP_PORT    = Configs.EMRAgent.Port,
-                    HOSP_MEMO    = hospTimeTable.HOLIDAY_NM,
+                    HOSP_MEMO    = hospTimeTable?.HOLIDAY_NM,
                     HOSP_TIME_INFO = hospTimeTable
                 }).FirstOrDefault();
 
@@ -188,15 +188,16 @@ namespace EMRAgent.PelraLio
             // Today's date, or the given date, is both the start and end of the range, so at most
             // the holidays that cover this single day come back.
             var holidays = await GetHospitalHolidays(closedDay.ToString("yyyy-MM-dd"), closedDay.ToString("yyyy-MM-dd"));
-            // A clinic holiday takes precedence over the weekly timetable, and the result then
-            // carries no opening hours; callers detect this through an empty HOSP_OPEN_TM.
+            var timeTables = await GetWeeklyTimeTable();
+            var timeTable = GetWeekdayTimeTable(timeTables, closedDay);
+            // A clinic holiday takes precedence over the weekly timetable. It keeps that day's
+            // reservation hours, so its slots can still be listed, all closed.
             if (holidays.Any())
             {
-                return new HospitalTimeTable() { HOLIDAY_YN = "Y", HOLIDAY_NM = holidays[0].HolidayName };
+                return new HospitalTimeTable() { HOLIDAY_YN = "Y", HOLIDAY_NM = holidays[0].HolidayName, RSV_TERM = timeTable?.RSV_TERM ?? "30", RSV_OPEN_TM = timeTable?.RSV_OPEN_TM, RSV_CLOSE_TM = timeTable?.RSV_CLOSE_TM };
             }
 
-            var timeTables = await GetWeeklyTimeTable();
-            return GetWeekdayTimeTable(timeTables, closedDay);
+            return timeTable;
         }
         /// <summary>
         /// Maps the stored reservation unit code to minutes: 1 → 10, 2 → 15, 3 → 20, 4 → 30, 5 →
@@ -988,7 +989,7 @@ namespace EMRAgent.PelraLio
                     if (weeklyTimeTable != null)
                     {
                         var weekday = GetWeekdayTimeTable(weeklyTimeTable, DateTimeHelper.GetDate(day.DateDay));
-                        if (weekday.HOLIDAY_YN == "Y")
+                        if (weekday?.HOLIDAY_YN == "Y")
                         {
                             docsche.TREATMENT_YN = "N";
                             docsche.SCH_MEMO = weekday.HOLIDAY_NM;
@@ -1115,9 +1116,9 @@ namespace EMRAgent.PelraLio
                 var rsvTime = new WeeklyTimeTable();
                 rsvTime.DayOfWeek = time.rsv_daily_time_id;
 
-                // A weekly day off carries only opening and closing hours and leaves lunch, dinner
-                // and reservation fields null, so consumers must check HOLIDAY_YN before parsing
-                // those fields.
+                // A weekly day off carries the default opening and reservation hours, so its slots
+                // can be listed (all closed), and leaves lunch and dinner fields null, so consumers
+                // must check HOLIDAY_YN before parsing those fields.
                 if (time.dayoff_yn == "Y")
                 {
                     rsvTime.TimeTable = new HospitalTimeTable
@@ -1125,7 +1126,10 @@ namespace EMRAgent.PelraLio
                         HOLIDAY_YN = "Y",
                         HOLIDAY_NM = $"매주 {dayOfWeek} 휴진",
                         HOSP_OPEN_TM   = timeTable[0].rsv_time_term.Substring(0, 4).Insert(2, ":"),
-                        HOSP_CLOSE_TM  = timeTable[0].rsv_time_term.Substring(4).Insert(2, ":")
+                        HOSP_CLOSE_TM  = timeTable[0].rsv_time_term.Substring(4).Insert(2, ":"),
+                        RSV_TERM       = timeTable[0].rsv_time_unit_div.ToString(),
+                        RSV_OPEN_TM    = timeTable[0].rsv_time_term.Substring(0, 4).Insert(2, ":"),
+                        RSV_CLOSE_TM   = timeTable[0].rsv_time_term.Substring(4).Insert(2, ":")
                     };
                     rtn.Add(rsvTime);
                     continue;
@@ -1367,9 +1371,9 @@ namespace EMRAgent.PelraLio
                                            day:InputHelper.GetNum(reqBody.DAY, 1, 31));
                 //기본 병원 진료시간
                 var hospTimeTable = await GetHospitalTimeTable(rsvDate);
-                // An empty opening time means either a clinic holiday or no timetable configured;
-                // either way slots cannot be built.
-                if (string.IsNullOrEmpty(hospTimeTable.HOSP_OPEN_TM))
+                // No timetable configured (no table, or no opening time) means slots cannot be
+                // built.
+                if (string.IsNullOrEmpty(hospTimeTable?.HOSP_OPEN_TM))
                 {
                     return ApiResponse.Exception("진료시간설정 정보 초기화 오류", "알림", "");
                 }
@@ -1646,10 +1650,10 @@ namespace EMRAgent.PelraLio
                 var hospTimeTable   = await GetHospitalTimeTable(rsvDate);
                 // The inclusive reservation end offset is one less than the slot length; with
                 // 30-minute slots, a 10:00 booking spans 10:00–10:29.
-                var rsvGap          = (InputHelper.GetNum(hospTimeTable.RSV_TERM, 1, 1000) - 1);
+                var rsvGap          = (InputHelper.GetNum(hospTimeTable?.RSV_TERM, 1, 1000) - 1);
                 // Checked after RSV_TERM is read, which is safe because GetNum clamps a null or
                 // missing term.
-                if (string.IsNullOrEmpty(hospTimeTable.HOSP_OPEN_TM))
+                if (string.IsNullOrEmpty(hospTimeTable?.HOSP_OPEN_TM))
                 {
                     return ApiResponse.Exception("진료시간설정 정보 초기화 오류", "알림", "");
                 }
@@ -1802,7 +1806,7 @@ namespace EMRAgent.PelraLio
             return rtn;
         }
 
-        private async Task<bool> IsReservationDuplicate(DateTime rsvDate, TimeSpan rsvTime, TimeSpan rsvTimeEnd, string dr_cd)
+        private async Task<bool> IsReservationDuplicate(DateTime rsvDate, TimeSpan rsvTime, TimeSpan rsvTimeEnd, string dr_cd, int rsvID = 0)
         {
             var sql = @"SELECT count(*)
                         FROM (
@@ -1814,16 +1818,18 @@ namespace EMRAgent.PelraLio
 		                          ,CONVERT(VARCHAR(5), DATEADD(MINUTE, A.[rsv_treat_time]-1, CAST(CONVERT(VARCHAR(5),A.[rsv_date],8) AS TIME)), 108) as EndTM
 	                              ,A.[rsv_treat_time] as TREATMENT_TM
 	                          FROM [dbo].[TB_RESERVATION] A
-	                          WHERE A.[rsv_date] like @rsvDate +'%'
-	                          AND A.[doctor_uid] = @dr_cd) AA
+	                          WHERE CONVERT(VARCHAR(10),A.[rsv_date],120) = @rsvDate
+	                          AND A.[doctor_uid] = @dr_cd
+	                          AND A.[rsv_identify_uid] <> @rsvID) AA
                         WHERE AA.StartTM <= @rsvTimeEnd
                         AND   AA.EndTM >= @rsvTime";
 
-            // rsvDate is passed as yyyy-MM-dd and matched with LIKE against rsv_date as text
-            // (yyyy-MM-dd HH:mm:ss).
+            // rsvDate is passed as yyyy-MM-dd and compared with rsv_date converted to that text
+            // (style 120). The reservation being changed (rsvID) does not count against itself.
             var auth_param = new SqlParameter[] {
                 new SqlParameter("@rsvDate", rsvDate.ToString("yyyy-MM-dd")),
                 new SqlParameter("@dr_cd", dr_cd),
+                new SqlParameter("@rsvID", rsvID),
                 new SqlParameter("@rsvTimeEnd", rsvTimeEnd.ToString(@"hh\:mm")),
                 new SqlParameter("@rsvTime", rsvTime.ToString(@"hh\:mm"))
             };
@@ -1864,8 +1870,8 @@ namespace EMRAgent.PelraLio
 
                 DateTime rsvDate    = DateTimeHelper.GetDate(reqBody.REG_YMD);
                 var hospTimeTable   = await GetHospitalTimeTable(rsvDate);
-                var rsvGap          = (InputHelper.GetNum(hospTimeTable.RSV_TERM, 1, 1000) - 1);
-                if (string.IsNullOrEmpty(hospTimeTable.HOSP_OPEN_TM))
+                var rsvGap          = (InputHelper.GetNum(hospTimeTable?.RSV_TERM, 1, 1000) - 1);
+                if (string.IsNullOrEmpty(hospTimeTable?.HOSP_OPEN_TM))
                 {
                     return ApiResponse.Exception("진료시간설정 정보 초기화 오류", "알림", "");
                 }
@@ -1939,7 +1945,7 @@ namespace EMRAgent.PelraLio
                     return ApiResponse.Exception<List<Reservation>>($"이미 {reqBody.REG_TIME.Replace(":", "시")}분에 예약이 되어 있습니다.", "예약변경 불가", reservation);
                 }
 
-                if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, reqBody.DR_CD))
+                if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, reqBody.DR_CD, InputHelper.GetNum(reqBody.RSV_ID, 1, int.MaxValue)))
                 {
                     return ApiResponse.Exception("이미 예약된 시간입니다.", "예약변경 불가", "");
                 }

@@ -28,6 +28,9 @@ namespace EMRAgent.UC
             // default for this field.
             iniHp.Set("OperatingOption", "WaitingListSendInterval", (InputHelper.IsNumeric(this.txtWaitingListSendInterval.Text) == true ? InputHelper.GetNum(this.txtWaitingListSendInterval.Text, 0, 300) : 10).ToString());
 
+            // Non-numeric input falls back to 5, FormClear's default for this field.
+            iniHp.Set("OperatingOption", "CallPatientCheckInterval", (InputHelper.IsNumeric(this.txtCallPatientCheckInterval.Text) == true ? InputHelper.GetNum(this.txtCallPatientCheckInterval.Text, 0, 300) : 5).ToString());
+
             //암호화
             iniHp.IniFile_WR("NHISLink", "PCP", CryptoHp.AESEncrypt(txtCertificatePassword.Text), "W");
 
@@ -184,9 +187,10 @@ namespace EMRAgent.UC
             }
             catch (Exception ex)
             {
-                // Errors are only logged; the user sees no message and lblMessage keeps its last
-                // text.
+                // A failed request clears the previous ID and says so, as a null result does.
                 Log.Error(ex.ToString());
+                this.txtJumin.ResetText();
+                this.lblMessage.Text = "QR코드 본인확인 인증 요청작업 실패!!";
             }
         }
 

@@ -108,6 +108,7 @@ namespace EMRAgent.UC
             // untouched.
             var ini = new EMRAgentCommon.Helpers.IniHp();
 
+            ini.Set("EMRAgent", "IsFixedIP", chkFixedIP.Checked ? "YES" : "NO");
             ini.Set("EMRAgent", "Ip", txtServerIP.Text.Trim());
             ini.Set("EMRAgent", "Port", txtServerPort.Text.Trim());
 
@@ -139,12 +140,13 @@ namespace EMRAgent.UC
             //stop web server
             if (cboCRMServices.SelectedIndex == 0)
             {
-                // The OK/Cancel result is not read, so the server is stopped and auto-start
-                // cleared even when the user picks Cancel.
-                MsgBox.Show(Program.mainForm, "EasyDesk서비스를 사용 안 함으로 설정하였습니다.<br><br>" +
-                                               "WebServer가 중단되며, 윈도우시작시 자동실행옵션도 해제 됩니다.", "EasyDesk사용확인", MessageBoxButtons.OKCancel);
-                Program.wsEMR.StopWebServer();
-                runUtil.SetWindowsStartProgram(false); //윈도우 시작시 실행
+                // Only OK stops the server and clears auto-start; Cancel leaves both as they are.
+                if (MsgBox.Show(Program.mainForm, "EasyDesk서비스를 사용 안 함으로 설정하였습니다.<br><br>" +
+                                               "WebServer가 중단되며, 윈도우시작시 자동실행옵션도 해제 됩니다.", "EasyDesk사용확인", MessageBoxButtons.OKCancel) == DialogResult.OK)
+                {
+                    Program.wsEMR.StopWebServer();
+                    runUtil.SetWindowsStartProgram(false); //윈도우 시작시 실행
+                }
               
             }
             else
