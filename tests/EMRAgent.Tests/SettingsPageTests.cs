@@ -94,9 +94,9 @@ namespace EMRAgent.Tests
         {
             var startUp = new StartUpHelper();
             startUp.SetWindowsStartProgram(true);
-            Assert.True(startUp.IsReregistered());
+            Assert.True(startUp.IsRegistered());
             startUp.SetWindowsStartProgram(false);
-            Assert.False(startUp.IsReregistered());
+            Assert.False(startUp.IsRegistered());
         }
     }
 }

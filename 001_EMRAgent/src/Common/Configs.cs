@@ -92,13 +92,12 @@ namespace EMRAgent.Common
             port = Helpers.InputHelper.GetNum(ini.Get("EMRServer", "Port", ""), 0, 65535);
             // Unlike the agent port, a zero or missing server port becomes an empty string, so
             // HostSettings.ToString gives "ip:" with nothing after the colon.
-            string eMRServerPort = port == 0 ? "" : port.ToString();
+            string emrServerPort = port == 0 ? "" : port.ToString();
 
-            var eMRServerIP = ini.Get("EMRServer", "IP", "");
             EMRServer = new HostSettings()
             {
-                IP = eMRServerIP,
-                Port = eMRServerPort
+                IP = ini.Get("EMRServer", "IP", ""),
+                Port = emrServerPort
             };
 
             CRMService = ini.Get("Hosptal", "CRMService", "").GetEnum<EasyDeskService>();
@@ -140,20 +139,20 @@ namespace EMRAgent.Common
         public GeneralPrinter()
         {
             IniHp ini = new IniHp();
-            var secion = "GeneralPrinter";
+            var section = "GeneralPrinter";
 
-            ReceiptPrinter = ini.IniFile_WR(secion, "ReceiptPrinter", "", "R", "");
+            ReceiptPrinter = ini.IniFile_WR(section, "ReceiptPrinter", "", "R", "");
             if (string.IsNullOrEmpty(ReceiptPrinter))
                 ReceiptPrinter = Helpers.DeviceHelper.GetDefaultPrinter();
 
-            PrescriptionPrinter = ini.IniFile_WR(secion, "PrescriptionPrinter", "", "R", "");
+            PrescriptionPrinter = ini.IniFile_WR(section, "PrescriptionPrinter", "", "R", "");
             if (string.IsNullOrEmpty(PrescriptionPrinter))
                 PrescriptionPrinter = Helpers.DeviceHelper.GetDefaultPrinter();
 
 
             // A value that does not parse as an integer gives 0, not the default of 30; the
             // default only applies when the key is absent.
-            int.TryParse(ini.IniFile_WR(secion, "PrintingCheckLimit", "", "R", "30"), out int result);
+            int.TryParse(ini.IniFile_WR(section, "PrintingCheckLimit", "", "R", "30"), out int result);
             PrintStatusCheckLimit = result;
         }
 

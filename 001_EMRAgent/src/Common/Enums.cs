@@ -76,12 +76,12 @@ namespace EMRAgent.Common
 
         // 숫자 -> T형으로 변갼하는 메서드 확장
         // 사용예) (0).CastEnum<그리드콘트롤정렬방식>();
-        public static T CastEnum<T>(this int strEnum) where T : struct, IConvertible
+        public static T CastEnum<T>(this int intEnum) where T : struct, IConvertible
         {
             try
             {
                 // Any int is accepted, including values that have no named member.
-                return (T)(object)strEnum;
+                return (T)(object)intEnum;
             }
             catch
             {

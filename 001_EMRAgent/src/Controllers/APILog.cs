@@ -15,12 +15,12 @@ namespace EMRAgent.Controllers
     public static class APILog
     {
         // 요청 받은 바디 내용을 요청 URL과 함께 출력하는 공통 요청로그
-        public static async Task ReqLog(object responseBody, IHttpContext hCont)
+        public static async Task ReqLog(object requestBody, IHttpContext hCont)
         {
-            // responseBody가 string인 경우 JSON 변환 없이 직접 출력
+            // requestBody가 string인 경우 JSON 변환 없이 직접 출력
             string logMessage;
             // A string is logged as is; serializing it would wrap it in quotes and escape it.
-            if (responseBody is string bodyStr)
+            if (requestBody is string bodyStr)
             {
                 logMessage = bodyStr;
             }
@@ -29,7 +29,7 @@ namespace EMRAgent.Controllers
                 // JSON으로 변환
                 try
                 {
-                    logMessage = JsonConvert.SerializeObject(responseBody, Formatting.Indented);
+                    logMessage = JsonConvert.SerializeObject(requestBody, Formatting.Indented);
                 }
                 catch (Exception ex)
                 {

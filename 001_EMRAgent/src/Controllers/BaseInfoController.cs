@@ -77,8 +77,8 @@ namespace EMRAgent.Controllers
                     return;
                 }
                 var qs = base.HttpContext.GetRequestQueryData();
-                var hospIdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DEPT_CD", StringComparison.OrdinalIgnoreCase));
-                var DEPT_CD = qs[hospIdKey] ?? "";
+                var deptCdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DEPT_CD", StringComparison.OrdinalIgnoreCase));
+                var DEPT_CD = qs[deptCdKey] ?? "";
 
                 EMRHp eMR = new EMRHp();
                 ApiResponse resp = await eMR.GetDepartmentAsync(DEPT_CD);
@@ -114,8 +114,8 @@ namespace EMRAgent.Controllers
                 }
 
                 var qs = base.HttpContext.GetRequestQueryData();
-                var hospIdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DEPT_CD", StringComparison.OrdinalIgnoreCase));
-                var DEPT_CD = qs[hospIdKey] ?? "";
+                var deptCdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DEPT_CD", StringComparison.OrdinalIgnoreCase));
+                var DEPT_CD = qs[deptCdKey] ?? "";
                 EMRHp eMR = new EMRHp();
                 ApiResponse resp = await eMR.GetDoctorbyDeptAsync(DEPT_CD);
                 await base.HttpContext.SendDataAsync(resp);
@@ -150,8 +150,8 @@ namespace EMRAgent.Controllers
                 }
 
                 var qs = base.HttpContext.GetRequestQueryData();
-                var hospIdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DR_CD", StringComparison.OrdinalIgnoreCase));
-                var DR_CD = qs[hospIdKey] ?? "";
+                var drCdKey = qs.AllKeys.FirstOrDefault(x => string.Equals(x, "DR_CD", StringComparison.OrdinalIgnoreCase));
+                var DR_CD = qs[drCdKey] ?? "";
                 EMRHp eMR = new EMRHp();
                 ApiResponse resp = await eMR.GetDoctorsAsync(DR_CD);
                 await base.HttpContext.SendDataAsync(resp);

@@ -21,9 +21,9 @@ namespace EMRAgent.Controllers
             {
                 // Reads the raw body so it is echoed byte for byte, with no JSON parsing.
                 var requestBody = await HttpContext.GetRequestBodyAsStringAsync();
-                await APILog.ReqLog((object)requestBody, this.HttpContext);
+                await APILog.ReqLog(requestBody, this.HttpContext);
                 await this.HttpContext.SendStringAsync(requestBody, "text/plain", Encoding.UTF8);
-                await APILog.ResLog((object)requestBody, this.HttpContext);
+                await APILog.ResLog(requestBody, this.HttpContext);
             }
             catch (Exception ex)
             {
@@ -42,7 +42,7 @@ namespace EMRAgent.Controllers
                 // A missing message parameter echoes an empty body rather than an error.
                 var message = queryParameters.ContainsKey("message") ? queryParameters["message"] : string.Empty;
                 await this.HttpContext.SendStringAsync(message, "text/plain", Encoding.UTF8);
-                await APILog.ResLog((object)message, this.HttpContext);
+                await APILog.ResLog(message, this.HttpContext);
             }
             catch (Exception ex)
             {
@@ -56,9 +56,9 @@ namespace EMRAgent.Controllers
         {
             try
             {
-                await APILog.ReqLog((object)message, this.HttpContext);
+                await APILog.ReqLog(message, this.HttpContext);
                 await this.HttpContext.SendStringAsync(message, "text/plain", Encoding.UTF8);
-                await APILog.ResLog((object)message, this.HttpContext);
+                await APILog.ResLog(message, this.HttpContext);
             }
             catch (Exception ex)
             {

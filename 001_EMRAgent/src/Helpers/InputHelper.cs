@@ -246,18 +246,18 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// 숫자인지 여부 확인 반환
         /// </summary>
-        /// <param name="c"></param>
+        /// <param name="inData"></param>
         /// <param name="min"></param>
         /// <param name="max"></param>
         /// <returns></returns>
-        public static int GetNum(this string c, int min = int.MinValue, int max = int.MaxValue)
+        public static int GetNum(this string inData, int min = int.MinValue, int max = int.MaxValue)
         {
             try
             {
                 // The long parse is narrowed to int on return. With the default int bounds,
                 // out-of-range values are already zeroed.
-                c.IsNumeric(out long rs, (long)min, (long)max);
-                return (int)rs;
+                inData.IsNumeric(out long result, (long)min, (long)max);
+                return (int)result;
             }
             catch (Exception  )
             {
@@ -267,15 +267,15 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// 숫자인지 여부 확인 반환
         /// </summary>
-        /// <param name="c"></param>
+        /// <param name="inData"></param>
         /// <param name="min"></param>
         /// <param name="max"></param>
         /// <returns></returns>
-        public static long GetNum(this string c, long min = long.MinValue, long max = long.MaxValue)
+        public static long GetNum(this string inData, long min = long.MinValue, long max = long.MaxValue)
         {
             try
             {
-                c.IsNumeric(out long result, min, max);
+                inData.IsNumeric(out long result, min, max);
                 return result;
             }
             catch (Exception  )
@@ -286,15 +286,15 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// 소수점 숫자인지 여부 확인 반환
         /// </summary>
-        /// <param name="c"></param>
+        /// <param name="inData"></param>
         /// <param name="min"></param>
         /// <param name="max"></param>
         /// <returns></returns>
-        public static decimal GetNum(this string c, decimal min = decimal.MinValue, decimal max = decimal.MaxValue)
+        public static decimal GetNum(this string inData, decimal min = decimal.MinValue, decimal max = decimal.MaxValue)
         {
             try
             {
-                c.IsNumeric(out decimal result, min, max);
+                inData.IsNumeric(out decimal result, min, max);
                 return result;
             }
             catch (Exception  )
@@ -593,19 +593,19 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// 생년일자 주민번호로 변환를 얻어온다..
         /// </summary>
-        /// <param name="jumin"></param>
+        /// <param name="birthDate"></param>
         /// <returns></returns>
-        public static string BirthdayToJumin(this string brithDay, bool sex)
+        public static string BirthdayToJumin(this string birthDate, bool isFemale)
         {
-            brithDay = brithDay.Replace("-", "");
+            birthDate = birthDate.Replace("-", "");
 
-            if (brithDay.Length == 8 && brithDay.IsDate())
+            if (birthDate.Length == 8 && birthDate.IsDate())
             {
-                DateTime birthday = DateTime.ParseExact(brithDay, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
+                DateTime birthday = DateTime.ParseExact(birthDate, "yyyyMMdd", System.Globalization.CultureInfo.InvariantCulture);
                 if (birthday.Year < 2000)
-                    return birthday.ToString("yyMMdd") + (sex ? "2" : "1") + "******";
+                    return birthday.ToString("yyMMdd") + (isFemale ? "2" : "1") + "******";
                 else
-                    return birthday.ToString("yyMMdd") + (sex ? "4" : "3") + "******";
+                    return birthday.ToString("yyMMdd") + (isFemale ? "4" : "3") + "******";
             }
             else
                 return string.Empty;
@@ -642,12 +642,12 @@ namespace EMRAgent.Helpers
                 default:
                     {
 
-                        const int VISIBLE_SHOW_LAST_COUNT = 2;
+                        const int MASK_COUNT = 2;
 
                         // Four or more characters always keep the last one visible and hide the
                         // two before it. Everything earlier stays visible.
-                        string sFront = name.Substring(0, name.Length - VISIBLE_SHOW_LAST_COUNT - 1);
-                        string sMask = (firstVoice) ? name.Substring(name.Length - VISIBLE_SHOW_LAST_COUNT - 1, VISIBLE_SHOW_LAST_COUNT).CastFirstVoiceString() : new string('*', VISIBLE_SHOW_LAST_COUNT);
+                        string sFront = name.Substring(0, name.Length - MASK_COUNT - 1);
+                        string sMask = (firstVoice) ? name.Substring(name.Length - MASK_COUNT - 1, MASK_COUNT).CastFirstVoiceString() : new string('*', MASK_COUNT);
                         string sEnd = name.Substring(name.Length - 1, 1);
                         return sFront + sMask + sEnd;
                     }
@@ -799,20 +799,20 @@ namespace EMRAgent.Helpers
         /// <returns></returns>
         public static string BizNumber(this string bizNo)
         {
-            var strengList = bizNo.Replace("-", "").Replace(" ", "");
+            var bizNumber = bizNo.Replace("-", "").Replace(" ", "");
 
             try
             {
-                if (strengList.IsNumeric() && strengList.Length == 10)
+                if (bizNumber.IsNumeric() && bizNumber.Length == 10)
                 {
-                    strengList = strengList.Substring(0, 3) + "-" + strengList.Substring(3, 2) + "-" + strengList.Substring(5, 5);
+                    bizNumber = bizNumber.Substring(0, 3) + "-" + bizNumber.Substring(3, 2) + "-" + bizNumber.Substring(5, 5);
                 }
             }
             catch
             {
-                strengList = bizNo;
+                bizNumber = bizNo;
             }
-            return strengList;
+            return bizNumber;
         }
 
         /// <summary>
@@ -854,11 +854,11 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// int To Char
         /// </summary>
-        /// <param name="decValues"></param>
+        /// <param name="decValue"></param>
         /// <returns></returns>
-        public static string DecToChar(this int decValues)
+        public static string DecToChar(this int decValue)
         {
-            return string.Empty + Convert.ToString((char)decValues);
+            return string.Empty + Convert.ToString((char)decValue);
         }
 
         /// <summary>
@@ -871,9 +871,8 @@ namespace EMRAgent.Helpers
             int sum = 0;
             if (source.Length != 12)
                 return source;
-            var maxIter = source.Length;
 
-            for (int i = maxIter; i >= 1; i--)
+            for (int i = source.Length; i >= 1; i--)
             {
                 int cdata = Convert.ToInt32(source.Substring(i - 1, 1));
                 if (i % 2 == 0)
@@ -1019,7 +1018,7 @@ namespace EMRAgent.Helpers
 
             while (number > 0)
             {
-                var subNum = (int)(number % 10000);
+                var subNum = (int)(number % splitUnit);
                 number /= splitUnit;
 
                 if (subNum > 0)
@@ -1027,12 +1026,12 @@ namespace EMRAgent.Helpers
                     var tempStr = "";
                     for (var i = 0; i < 4; i++)
                     {
-                        var subSubNum = subNum % 10;
+                        var digit = subNum % 10;
                         subNum /= 10;
 
-                        if (subSubNum > 0)
+                        if (digit > 0)
                         {
-                            tempStr = txtNumber[subSubNum] + txtDigit[i] + tempStr;
+                            tempStr = txtNumber[digit] + txtDigit[i] + tempStr;
                         }
                     }
 
@@ -1065,10 +1064,10 @@ namespace EMRAgent.Helpers
 
             while (number > 0)
             {
-                var subSubNum = number % 10;
-                if (subSubNum > 0)
+                var digit = number % 10;
+                if (digit > 0)
                 {
-                    retStr = ((unitCnt == 0 && subSubNum <= 4) ? txtNumber[subSubNum] : txtNumber[subSubNum].Replace("한", "일")) + txtDigit[unitCnt] + retStr;
+                    retStr = ((unitCnt == 0 && digit <= 4) ? txtNumber[digit] : txtNumber[digit].Replace("한", "일")) + txtDigit[unitCnt] + retStr;
                 }
                 unitCnt++;
                 number /= 10;

@@ -25,7 +25,7 @@ namespace EMRAgent.Helpers
         /// <summary>
         /// 이 프로그램이 자동실행으로 등록되어 있는지 여부
         /// </summary>
-        public bool IsReregistered()
+        public bool IsRegistered()
         {
             using (var key = Registry.CurrentUser.OpenSubKey(RunKey))
             {

@@ -41,7 +41,7 @@ namespace EMRAgent.Helpers
         {
             try
             {
-                if (Common.Configs.CRMService == 0)
+                if (Common.Configs.CRMService == Common.EasyDeskService.None)
                 {
                     Program.emrSQL = new SQLHp();
                     Log.Information("EasyDesk 서비스 사용 안 함 상태로 WebServer시작 안함");

@@ -44,11 +44,11 @@ namespace EMRAgent.Models
                 {
                     // DATA is plain JSON here and does not go through EncryptionHp, unlike Succ.
                     // The receiver must not try to decrypt it.
-                    string encryptedData = JsonConvert.SerializeObject(data);
+                    string jsonData = JsonConvert.SerializeObject(data);
                     return new ApiResponse
                     {
                         RESULT = "OK",
-                        DATA = encryptedData
+                        DATA = jsonData
                     };
                 }
             }
@@ -157,13 +157,12 @@ namespace EMRAgent.Models
         {
             // Only the exception message is kept. The stack trace is dropped and MESSAGE_DETAIL
             // stays null.
-            string debugMessage = ex.Message; ;
             return new ApiResponse
             {
                 RESULT = "ERROR",
                 TITLE = "알림",
                 MESSAGE = message,
-                MESSAGE_DEBUG = debugMessage ?? "",
+                MESSAGE_DEBUG = ex.Message ?? "",
                 DATA = null
             };
         }
@@ -208,13 +207,13 @@ namespace EMRAgent.Models
             )
         {
             // Same as Exception<T>, but DATA is left as plain JSON.
-            string encryptedData = JsonConvert.SerializeObject(data);
+            string jsonData = JsonConvert.SerializeObject(data);
             return new ApiResponse
             {
                 RESULT = "EXCEPTION",
                 TITLE = title,
                 MESSAGE = message,
-                DATA = encryptedData
+                DATA = jsonData
             };
         }
 

@@ -211,7 +211,7 @@ namespace EMRAgent.UC
             this.chkFixedIP.Properties.Caption = "고정아이피";
             this.chkFixedIP.Size = new System.Drawing.Size(104, 19);
             this.chkFixedIP.TabIndex = 3;
-            this.chkFixedIP.CheckedChanged += new System.EventHandler(this.CheFixedIP_CheckedChanged);
+            this.chkFixedIP.CheckedChanged += new System.EventHandler(this.ChkFixedIP_CheckedChanged);
             // 
             // txtServerPort
             // 

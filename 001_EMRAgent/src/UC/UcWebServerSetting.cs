@@ -165,7 +165,7 @@ namespace EMRAgent.UC
             }
 
             //윈도우 시작시 자동실행 등록상태
-            chkAutoStart.IsOn = runUtil.IsReregistered();
+            chkAutoStart.IsOn = runUtil.IsRegistered();
             #endregion
 
 
@@ -235,7 +235,7 @@ namespace EMRAgent.UC
             var runUtil = new Helpers.StartUpHelper();
 
             //윈도우 시작시 자동실행 등록상태
-            chkAutoStart.IsOn = runUtil.IsReregistered();
+            chkAutoStart.IsOn = runUtil.IsRegistered();
         }
 
         /// <summary>
@@ -249,7 +249,7 @@ namespace EMRAgent.UC
                 return;
             }
 
-            // Setting Checked raises CheFixedIP_CheckedChanged, which enables the IP box only for
+            // Setting Checked raises ChkFixedIP_CheckedChanged, which enables the IP box only for
             // a fixed IP.
             chkFixedIP.Checked = Configs.EMRAgent.IsFixedIP;
             txtServerPort.Text = Configs.EMRAgent.Port.ToString();
@@ -305,7 +305,7 @@ namespace EMRAgent.UC
         }
 
 
-        private void CheFixedIP_CheckedChanged(object sender, EventArgs e)
+        private void ChkFixedIP_CheckedChanged(object sender, EventArgs e)
         {
             var chk = sender as DevExpress.XtraEditors.CheckEdit;
             if(chk != null)
@@ -446,9 +446,9 @@ namespace EMRAgent.UC
                 var model = await host.GetHospitalAsync();
 
                 //EasyDesk Server - hospital 
-                var apiHospital = new EasyDeskHp();
+                var easyDeskHp = new EasyDeskHp();
 
-                var result = await apiHospital.UpdateHospital(model);
+                var result = await easyDeskHp.UpdateHospital(model);
                 
                 // Shows the server's message; RESULT is only written to the log.
                 lblCRMConnect.Text = result.MESSAGE ?? "응답없음";

@@ -114,15 +114,15 @@ namespace EMRAgent.DataAccess.OneClick.Models
         /// Returns copies of the checked rows with checkFlag reset to the given value (0 by
         /// default), leaving the originals in list untouched.
         /// </summary>
-        public List<TreatmentOneClick> GetCheckedTreatments(int checkFlag = 0)
+        public List<TreatmentOneClick> GetCheckedTreatments(int checkFlag = (int)EnumHelper.CheckFlag.UnChecked)
         {
-            List<TreatmentOneClick> checkedTreatmentes = new List<TreatmentOneClick>();
+            List<TreatmentOneClick> checkedTreatments = new List<TreatmentOneClick>();
 
             try
             {
                 // Any exception here is swallowed and the empty list created above is returned
                 // instead.
-                checkedTreatmentes = list.Where(x => x.checkFlag == (int)EnumHelper.CheckFlag.Checked)
+                checkedTreatments = list.Where(x => x.checkFlag == (int)EnumHelper.CheckFlag.Checked)
                     .Select(x => new TreatmentOneClick
                     {
                         abseq = x.abseq,
@@ -135,14 +135,14 @@ namespace EMRAgent.DataAccess.OneClick.Models
                     })
                     .ToList();
 
-                return checkedTreatmentes;
+                return checkedTreatments;
             }
             catch
             {
 
             }
 
-            return checkedTreatmentes;
+            return checkedTreatments;
         }
 
         /// <summary>

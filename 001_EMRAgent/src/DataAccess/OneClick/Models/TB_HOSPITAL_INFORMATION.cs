@@ -22,8 +22,7 @@ namespace EMRAgent.DataAccess.OneClick.Models
         /// </summary>
         public string Get_HOSP_GB()
         {
-            var hospGb = hosp_div == 1 ? "03" : hosp_div == 2 ? "05" : hosp_div == 3 ? "05" : hosp_div == 4 ? "01" : hosp_div == 5 ? "02" : "03";
-            return hospGb;
+            return hosp_div == 1 ? "03" : hosp_div == 2 ? "05" : hosp_div == 3 ? "05" : hosp_div == 4 ? "01" : hosp_div == 5 ? "02" : "03";
         }
 
     }
