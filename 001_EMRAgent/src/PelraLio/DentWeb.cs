@@ -33,7 +33,7 @@ namespace EMRAgent.PelraLio
         public async Task<ApiResponse> AddRetreatmentFromToss(ReqPatient reqBody)
         {
             ApiResponse rtn;
-            var ex = new { code = "N" };
+            var data = new { code = "N" };
             try
             {
                 // Hyphens are removed on both sides so formatted and unformatted business numbers
@@ -82,28 +82,28 @@ namespace EMRAgent.PelraLio
                 switch (AcceptResult)
                 {
                     case 1:
-                        return ApiResponse.Success(ex);
+                        return ApiResponse.Success(data);
                     case 2:
-                        return ApiResponse.Except("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", ex);
+                        return ApiResponse.Except("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", data);
                     case -1:
-                        return ApiResponse.Except("덴트웹 서버 IP 찾을 수 없습니다.<br>서버상태를 확인해 주세요.", "접수실패", ex);
+                        return ApiResponse.Except("덴트웹 서버 IP 찾을 수 없습니다.<br>서버상태를 확인해 주세요.", "접수실패", data);
                     case -2:
-                        return ApiResponse.Except("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", ex);
+                        return ApiResponse.Except("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", data);
                     case -10:
-                        return ApiResponse.Except("인수 개수 올바르지 않습니다.<br>관리업체에 문의하세요.", "접수실패", ex);
+                        return ApiResponse.Except("인수 개수 올바르지 않습니다.<br>관리업체에 문의하세요.", "접수실패", data);
                     case -11:
-                        return ApiResponse.Except("2번째 인수가 SSN, PHONE, CHART, ID 중 하나가 아닙니다.<br>관리업체에 문의하세요.", "접수실패", ex);
+                        return ApiResponse.Except("2번째 인수가 SSN, PHONE, CHART, ID 중 하나가 아닙니다.<br>관리업체에 문의하세요.", "접수실패", data);
                     case -12:
-                        return ApiResponse.Except("3번째 인수 자릿수, ID 오류.<br>관리업체에 문의하세요.", "접수실패", ex);
+                        return ApiResponse.Except("3번째 인수 자릿수, ID 오류.<br>관리업체에 문의하세요.", "접수실패", data);
                     case -13:
-                        return ApiResponse.Empty(ex,"환자정보가 존재하지 않습니다.<br>데스크에 문의해 주세요.","접수실패");
+                        return ApiResponse.Empty(data,"환자정보가 존재하지 않습니다.<br>데스크에 문의해 주세요.","접수실패");
                     default:
-                        return ApiResponse.Except("진료접수 작업이 실패하였습니다.", "접수실패",ex);
+                        return ApiResponse.Except("진료접수 작업이 실패하였습니다.", "접수실패",data);
                 }
             }
-            catch (InvalidOperationException ex1)
+            catch (InvalidOperationException ex)
             {
-                rtn = ApiResponse.Except(ex1.Message, "접수오류", ex);
+                rtn = ApiResponse.Except(ex.Message, "접수오류", data);
             }
             catch (Exception e)
             {
@@ -154,16 +154,13 @@ namespace EMRAgent.PelraLio
                     case 1:
                         // On success and on duplicate check-in, the reply carries today's waiting
                         // list (service code 002).
-                        var temp01 = await GetVisitList(new ReqListOfVisitDate("002"));
-                        return ApiResponse.Succ(temp01);
+                        return ApiResponse.Succ(await GetVisitList(new ReqListOfVisitDate("002")));
                     case 2:
-                        var temp02 = await GetVisitList(new ReqListOfVisitDate("002"));
-                        return ApiResponse.Exception("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", temp02);
+                        return ApiResponse.Exception("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", await GetVisitList(new ReqListOfVisitDate("002")));
                     case -1:
                         return ApiResponse.Exception("덴트웹 서버 IP 찾을 수 없습니다.<br>서버상태를 확인해 주세요.", "접수실패");
                     case -2:
-                        var temp03 = await GetVisitList(new ReqListOfVisitDate("002"));
-                        return ApiResponse.Exception("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", temp03);
+                        return ApiResponse.Exception("오늘 이미 진료 접수가 되어 있습니다.<br>데스크에서 진료 시간을 확인해 주세요.", "중복접수", await GetVisitList(new ReqListOfVisitDate("002")));
                     case -10:
                         return ApiResponse.Exception("인수 개수 올바르지 않습니다.<br>관리업체에 문의하세요.", "접수실패");
                     case -11:
@@ -513,7 +510,6 @@ namespace EMRAgent.PelraLio
             {
                 string hospIP = global::EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? global::EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
                 timeTable = await GetHospitalTimeTable();
-                var hospTimeTable = timeTable;
 
                 rtn = (await GetHospitals())
                     .Where(x => x.HOSP_ID == hosp_ID)
@@ -529,8 +525,8 @@ namespace EMRAgent.PelraLio
                         COMP_ID = hosp.COMP_ID,
                         HOSP_IP = hospIP,
                         HOSP_PORT = global::EMRAgent.Common.Configs.EMRAgent.Port,
-                        HOSP_MEMO = hospTimeTable.HOLIDAY_NM,
-                        HOSP_TIME_INFO = hospTimeTable
+                        HOSP_MEMO = timeTable.HOLIDAY_NM,
+                        HOSP_TIME_INFO = timeTable
                     });
                 if (rtn == null || !rtn.Any())
                     return ApiResponse.Empty("데이터가 존재하지 않습니다.", "알림");
@@ -550,7 +546,6 @@ namespace EMRAgent.PelraLio
             {
                 string hospIP = global::EMRAgent.Common.Configs.EMRAgent.IsFixedIP ? global::EMRAgent.Common.Configs.EMRAgent.IP : IPHelper.GetExternalIPAddress();
                 var timeTable = await GetHospitalTimeTable();
-                var hospTimeTable = timeTable;
 
                 return (await GetHospitals())
                     .Select(hosp => new Hospital()
@@ -565,8 +560,8 @@ namespace EMRAgent.PelraLio
                         COMP_ID = hosp.COMP_ID,
                         HOSP_IP = hospIP,
                         HOSP_PORT = global::EMRAgent.Common.Configs.EMRAgent.Port,
-                        HOSP_MEMO = hospTimeTable.HOLIDAY_NM,
-                        HOSP_TIME_INFO = hospTimeTable
+                        HOSP_MEMO = timeTable.HOLIDAY_NM,
+                        HOSP_TIME_INFO = timeTable
                     }).FirstOrDefault();
             }
             catch (Exception e)
@@ -599,13 +594,13 @@ namespace EMRAgent.PelraLio
         /// <summary>
         /// 휴진시에는 정규 휴일, 휴무일, 공휴일이 추가됨.
         /// </summary>
-        /// <param name="holiyDay">휴일조회 할 날짜</param>
+        /// <param name="date">휴일조회 할 날짜</param>
         /// <returns></returns>
-        private async Task<HospitalTimeTable> GetHospitalTimeTable(DateTime? holiyDay = null)
+        private async Task<HospitalTimeTable> GetHospitalTimeTable(DateTime? date = null)
         {
             // The lookup date is truncated to midnight, so a time of day in the argument never
             // affects the holiday match.
-            var closedDay = holiyDay.HasValue ? holiyDay.Value.Date : DateTime.Now.Date; // 휴일 조회 기준일
+            var day = date.HasValue ? date.Value.Date : DateTime.Now.Date; // 휴일 조회 기준일
 
             TB_진료시간설정 timeTable = await GetWeeklyTimeTable();
 
@@ -614,8 +609,8 @@ namespace EMRAgent.PelraLio
             if (timeTable == null)
                 return new HospitalTimeTable();
 
-            List<HospitalHoliday> hospitalHolidays = await GetHospitalHolidays(closedDay.ToString("yyyyMMdd"), closedDay.ToString("yyyyMMdd"));
-            var weekdayTimeTable = GetWeekdayTimeTable(timeTable, closedDay);
+            List<HospitalHoliday> hospitalHolidays = await GetHospitalHolidays(day.ToString("yyyyMMdd"), day.ToString("yyyyMMdd"));
+            var weekdayTimeTable = GetWeekdayTimeTable(timeTable, day);
 
             // Order matters: a listed holiday wins over a regular closing day, which wins over the
             // weekday hours. Holiday tables keep the day's reservation hours, so their slots can
@@ -630,7 +625,7 @@ namespace EMRAgent.PelraLio
                     RSV_CLOSE_TM = weekdayTimeTable.RSV_CLOSE_TM
                 };
             // The regular-holiday string uses the "a+b;a+b" format parsed by IsRegularHoliday.
-            if (IsRegularHoliday(closedDay, timeTable.sz정기휴무일))
+            if (IsRegularHoliday(day, timeTable.sz정기휴무일))
                 return new HospitalTimeTable()
                 {
                     HOLIDAY_YN = "Y",
@@ -689,7 +684,7 @@ namespace EMRAgent.PelraLio
             var rtn = new HospitalTimeTable();
             // Maps DayOfWeek (Sunday=0 … Saturday=6) to Monday=1 … Sunday=7, matching the switch
             // cases below; e.g. Sunday (0) gives (0+6)%7+1 = 7, Monday (1) gives 1.
-            var week = ((int)date.DayOfWeek + 6) % 7 + 1;
+            var weekday = ((int)date.DayOfWeek + 6) % 7 + 1;
 
             // Every time setting is an 8-digit "HHmmHHmm" string: the first four digits are the
             // start and the rest the end, e.g. "09001830" becomes "09:00" and "18:30". A null or
@@ -703,7 +698,7 @@ namespace EMRAgent.PelraLio
             {
                 // A weekday whose own hours are empty keeps the generic hours and never sets
                 // HOLIDAY_YN to "N", so HOLIDAY_YN stays at the model default in that case.
-                switch (week)
+                switch (weekday)
                 {
                     case 1:
                         if ((!string.IsNullOrEmpty(timeTable.sz월요일진료시간))) //당일 월요일 진료시간이 존재하면 월요일
@@ -1007,12 +1002,12 @@ namespace EMRAgent.PelraLio
                 // whole check return false, even if a later item would have matched.
                 foreach (var item in dateDatas)
                 {
-                    var yearmonthweek = item.Split('+');
-                    int year = InputHelper.GetNum(yearmonthweek[0], 0, 10);
+                    var weekAndDay = item.Split('+');
+                    int week = InputHelper.GetNum(weekAndDay[0], 0, 10);
 
-                    int month = InputHelper.GetNum(yearmonthweek[1], 0, 6);
+                    int dayOfWeek = InputHelper.GetNum(weekAndDay[1], 0, 6);
 
-                    var rDate = DateTimeHelper.GetDate(date, year, month);
+                    var rDate = DateTimeHelper.GetDate(date, week, dayOfWeek);
 
                     // Only the date parts are compared, so the time of day has no effect.
                     if (date.ToString("yyyy-MM-dd") == rDate.ToString("yyyy-MM-dd"))
@@ -1190,7 +1185,7 @@ namespace EMRAgent.PelraLio
             var wpl = new List<WaitingPati>();
 
             List<SqlParameter> parameters = new List<SqlParameter>();
-            parameters.Add(new SqlParameter("@sz날짜", $"{DateTime.Today.ToString("yyyyMMdd")}"));
+            parameters.Add(new SqlParameter("@sz날짜", DateTime.Today.ToString("yyyyMMdd")));
 
             var accepts = await Program.emrSQL.ExecProc("[PUB_P접수목록]",
                 dr => new AcceptDentweb
@@ -1241,14 +1236,11 @@ namespace EMRAgent.PelraLio
                            accept.sz예약내용
                            )).ToList();
 
-            var waitPatiList = new WaitingPatients()
+            return new WaitingPatients()
             {
                 hospId = hosp_ID,
                 WaitingPatiList = rtn
             };
-
-
-            return waitPatiList;
         }
 
         private async Task<List<VisitList>> GetAccepts(string patID = null, DateTime? startDate = null, DateTime? endDate = null, int? acceptStatus = null, string doctorId = null, string hygienistId = null)
@@ -1575,7 +1567,7 @@ namespace EMRAgent.PelraLio
             parameters.Add(new SqlParameter("@startDate", startDate));
             parameters.Add(new SqlParameter("@dr_cd", dr_cd));
 
-            var weekData = await Program.emrSQL.ExecSQL(sqlQuery,
+            var absences = await Program.emrSQL.ExecSQL(sqlQuery,
                 dr => new TB_개인별휴무일()
                 {
                     n담당의사 = (short)dr["n담당의사"],
@@ -1588,13 +1580,13 @@ namespace EMRAgent.PelraLio
                     sz내용 = dr["sz내용"].ToString()
                 }, parameters.ToArray());
 
-            if (!weekData.Any())
+            if (!absences.Any())
                 return rtn;
             else
             {
                 //값은 존재하나, 요일이 지정이 되어 있지 않을 수 있다,, 
 
-                foreach (var item in weekData)
+                foreach (var item in absences)
                 {
                     // Each absence row can span several days and may be limited to some weekdays;
                     // it is expanded into one row per day with n요일 reset to 0.
@@ -1636,13 +1628,13 @@ namespace EMRAgent.PelraLio
             return GetDays(fromDate.ToString("yyyyMMdd"), endDate.ToString("yyyyMMdd"), 0);
         }
 
-        private List<Daily> GetDays(string startDate, string endDate, int weekNum)
+        private List<Daily> GetDays(string startDate, string endDate, int weekdayMask)
         {
             var rtn = new List<Daily>();
 
             var fd = DateTime.ParseExact(startDate, "yyyyMMdd", null);
             var ed = DateTime.ParseExact(endDate, "yyyyMMdd", null);
-            // A single-day range always returns that one day, whatever weekNum says.
+            // A single-day range always returns that one day, whatever weekdayMask says.
             if (fd.Equals(ed))
             {
                 var day = new Daily()
@@ -1670,35 +1662,35 @@ namespace EMRAgent.PelraLio
             }
 
             //요일별 제한하지 않을 경우
-            if (weekNum == 0 || weekNum == 127)
+            if (weekdayMask == 0 || weekdayMask == 127)
                 return rtn;
 
 
-            List<int> selectWeeks = GetSelectDayofWeeks(weekNum);
+            List<int> selectedDays = GetSelectDayofWeeks(weekdayMask);
 
             //요일에 해당하지 않는 경우 날짜 평가를 하지 않음.
-            if (!selectWeeks.Any())
+            if (!selectedDays.Any())
                 return rtn;
 
-            return rtn.Where(x => selectWeeks.Contains(x.DayOfWeek)).ToList();
+            return rtn.Where(x => selectedDays.Contains(x.DayOfWeek)).ToList();
 
         }
 
-        private List<int> GetSelectDayofWeeks(int weekNum)
+        private List<int> GetSelectDayofWeeks(int weekdayMask)
         {
             // The bitmask is read from its highest bit down: bit 6 = Sunday through bit 0 =
             // Monday. For example, 5 = "0000101" selects Wednesday and Monday.
-            string weekStr = Convert.ToString(weekNum, 2).PadLeft(7, '0');
-            int[] selWeek = { (int)DayOfWeek.Sunday, (int)DayOfWeek.Saturday, (int)DayOfWeek.Friday, (int)DayOfWeek.Thursday, (int)DayOfWeek.Wednesday, (int)DayOfWeek.Tuesday, (int)DayOfWeek.Monday };
-            List<int> selectWeeks = new List<int>();
+            string binaryMask = Convert.ToString(weekdayMask, 2).PadLeft(7, '0');
+            int[] weekdays = { (int)DayOfWeek.Sunday, (int)DayOfWeek.Saturday, (int)DayOfWeek.Friday, (int)DayOfWeek.Thursday, (int)DayOfWeek.Wednesday, (int)DayOfWeek.Tuesday, (int)DayOfWeek.Monday };
+            List<int> selectedDays = new List<int>();
 
-            for (int i = 0; i < weekStr.Length; i++)
+            for (int i = 0; i < binaryMask.Length; i++)
             {
-                if (weekStr[i] == '1')
-                    selectWeeks.Add(selWeek[i]);
+                if (binaryMask[i] == '1')
+                    selectedDays.Add(weekdays[i]);
             }
 
-            return selectWeeks;
+            return selectedDays;
         }
 
         public async Task<ApiResponse> GetDoctorTimeSchedule(ReqDoctorSchedule reqBody)
@@ -1899,11 +1891,11 @@ namespace EMRAgent.PelraLio
             // A 12-character start value ("yyyyMMddHHmm") compares the full timestamp. Any other
             // length compares that many leading characters; for example, "20240105" (8) compares
             // LEFT(...,8), i.e. the day.
-            int startDateLenght = startDate.Length;
-            if (startDateLenght == 12)
+            int startDateLength = startDate.Length;
+            if (startDateLength == 12)
                 sqlQuery += $" WHERE A.sz예약시각 BETWEEN @startDate AND @endDate";
             else
-                sqlQuery += $" WHERE LEFT(A.sz예약시각,{startDateLenght}) BETWEEN @startDate AND @endDate";
+                sqlQuery += $" WHERE LEFT(A.sz예약시각,{startDateLength}) BETWEEN @startDate AND @endDate";
 
             parameters.Add(new SqlParameter("@startDate", startDate));
             parameters.Add(new SqlParameter("@endDate", endDate));

@@ -139,7 +139,7 @@ namespace EMRAgent.PelraLio
                               FROM [OneClick].[dbo].[TB_HOSPITAL_INFORMATION]
                               WHERE ISNULL([close_date],'')=''";
 
-                var result = (await Program.emrSQL.ExecSQL(sql, (SqlDataReader dr) =>
+                return (await Program.emrSQL.ExecSQL(sql, (SqlDataReader dr) =>
                 {
                     return new TB_HOSPITAL_INFORMATION
                     {
@@ -168,8 +168,6 @@ namespace EMRAgent.PelraLio
                     HOSP_MEMO    = hospTimeTable?.HOLIDAY_NM,
                     HOSP_TIME_INFO = hospTimeTable
                 }).FirstOrDefault();
-
-                return result;
             }
             catch(Exception ex)
             {
@@ -177,19 +175,19 @@ namespace EMRAgent.PelraLio
                 throw;
             }
         }
-        private async Task<HospitalTimeTable> GetHospitalTimeTable(DateTime? holiyDay = null)
+        private async Task<HospitalTimeTable> GetHospitalTimeTable(DateTime? date = null)
         {
-            DateTime closedDay;
-            if (holiyDay.HasValue)
-                closedDay = holiyDay.Value.Date;
+            DateTime day;
+            if (date.HasValue)
+                day = date.Value.Date;
             else
-                closedDay = DateTime.Now.Date;
+                day = DateTime.Now.Date;
 
             // Today's date, or the given date, is both the start and end of the range, so at most
             // the holidays that cover this single day come back.
-            var holidays = await GetHospitalHolidays(closedDay.ToString("yyyy-MM-dd"), closedDay.ToString("yyyy-MM-dd"));
+            var holidays = await GetHospitalHolidays(day.ToString("yyyy-MM-dd"), day.ToString("yyyy-MM-dd"));
             var timeTables = await GetWeeklyTimeTable();
-            var timeTable = GetWeekdayTimeTable(timeTables, closedDay);
+            var timeTable = GetWeekdayTimeTable(timeTables, day);
             // A clinic holiday takes precedence over the weekly timetable. It keeps that day's
             // reservation hours, so its slots can still be listed, all closed.
             if (holidays.Any())
@@ -203,7 +201,7 @@ namespace EMRAgent.PelraLio
         /// Maps the stored reservation unit code to minutes: 1 → 10, 2 → 15, 3 → 20, 4 → 30, 5 →
         /// 60, and any other code falls back to 30.
         /// </summary>
-        private int GetTimeUnitDiv(int reservationTimeUnitDiv)
+        private int GetTimeUnitMinutes(int reservationTimeUnitDiv)
         {
             switch (reservationTimeUnitDiv)
             {
@@ -357,7 +355,7 @@ namespace EMRAgent.PelraLio
                                 .Where(x => x.resv_staff_yn.Equals("Y") && x.staff_uid == dr_cd)
                                 .Select(x => new Doctor
                                 {
-                                    DR_CD   = x.staff_uid.ToString(),
+                                    DR_CD   = x.staff_uid,
                                     DR_NM   = x.staff_name,
                                     DEPT_CD = x.treatment_part_id.ToString()
                                 }).ToList();
@@ -368,7 +366,7 @@ namespace EMRAgent.PelraLio
                                 .Where(x => x.resv_staff_yn.Equals("Y"))
                                 .Select(x => new Doctor
                                 {
-                                    DR_CD   = x.staff_uid.ToString(),
+                                    DR_CD   = x.staff_uid,
                                     DR_NM   = x.staff_name,
                                     DEPT_CD = x.treatment_part_id.ToString()
                                 }).ToList();
@@ -437,8 +435,7 @@ namespace EMRAgent.PelraLio
             var api = new ApiHp(url, headers);
             var body = new ReqParamOneClick(patID);
 
-            var data = await api.PostAsync<ResPatientListOneClick>("/kiosk/patlist", body);
-            return data;
+            return await api.PostAsync<ResPatientListOneClick>("/kiosk/patlist", body);
         }
         private async Task<List<Patient>> GetPatients(ReqPatient reqBody)
         {
@@ -509,7 +506,7 @@ namespace EMRAgent.PelraLio
                 throw;
             }
         }
-        private async Task<List<SP_MOBILE_PATIENT>> GetPatients(string patID = null)
+        private async Task<List<SP_MOBILE_PATIENT>> GetPatients(string keyword = null)
         {
             return await Program.emrSQL.ExecProc("[SP_MOBILE_PATIENT]",
                                     (SqlDataReader dr) =>
@@ -523,7 +520,7 @@ namespace EMRAgent.PelraLio
                                             Phone     = dr["Phone"].ToString()
                                         };
                                     },
-                                    new SqlParameter("@Keyword", patID ?? (object)DBNull.Value)
+                                    new SqlParameter("@Keyword", keyword ?? (object)DBNull.Value)
                );
         }
 
@@ -606,8 +603,7 @@ namespace EMRAgent.PelraLio
                     case "0000":
                         // After a successful check-in, today's full check-in list is returned, not
                         // only this patient's entry.
-                        var visitList0 = await GetVisitList(new ReqListOfVisitDate("002"));
-                        return ApiResponse.Succ(visitList0);
+                        return ApiResponse.Succ(await GetVisitList(new ReqListOfVisitDate("002")));
 
                     case "0002":
                         var visitList = await GetVisitList(new ReqListOfVisitDate("002"));
@@ -814,7 +810,7 @@ namespace EMRAgent.PelraLio
                 return new List<VisitList>();
 
             var doctors = await GetDoctors();
-            var departmentss = await GetDepartment();
+            var departments = await GetDepartment();
             // Inner joins drop any visit whose doctor is not bookable or whose department is
             // missing.
             var visits = accepts
@@ -822,7 +818,7 @@ namespace EMRAgent.PelraLio
                                    accept => accept.DoctorId,
                                    doctor => doctor.DR_CD,
                                    (accept, doctor) => new { accept, doctor })
-                             .Join(departmentss,
+                             .Join(departments,
                                    combined => combined.doctor.DEPT_CD,
                                    dept => dept.Id.ToString(),
                                    (combined, dept) => new VisitList
@@ -848,7 +844,7 @@ namespace EMRAgent.PelraLio
             return (await Program.emrSQL.ExecProc("[SP_MOBILE_ACCEPT_OE]",
                                     (SqlDataReader dr) =>
                                     {
-                                        var rtn = new AcceptOneClick 
+                                        return new AcceptOneClick 
                                         { 
                                             AcceptId      = dr["AcceptId"].ToString(),
                                             AcceptDate    = (DateTime)dr["AcceptDate"],
@@ -878,8 +874,6 @@ namespace EMRAgent.PelraLio
                                             WorkImageFileName = dr["WorkImageFileName"].ToString(),
                                             StatusSeq     = dr["StatusSeq"]         == DBNull.Value ? (int?)null : Convert.ToInt32(dr["StatusSeq"]),
                                         };
-
-                                        return rtn;
                                     },
                                     new SqlParameter("@StartDate",   startDate ?? (object)DBNull.Value),
                                     new SqlParameter("@EndDate",     endDate ?? (object)DBNull.Value),
@@ -1032,7 +1026,7 @@ namespace EMRAgent.PelraLio
                             {
                                 return new TB_RSV_DEFAULT_TIME_TABLE
                                 {
-                                    rsv_time_unit_div     = GetTimeUnitDiv((int)dr["ReservationTimeUnitDiv"]),
+                                    rsv_time_unit_div     = GetTimeUnitMinutes((int)dr["ReservationTimeUnitDiv"]),
                                     rsv_time_term         = dr["TreatTimeTerm"]?.ToString(),
                                     use_lunch_time_yn     = dr["UseLunchTimeYn"]?.ToString(),
                                     lunch_time_term       = dr["LunchTimeTerm"]?.ToString(),
@@ -1065,7 +1059,7 @@ namespace EMRAgent.PelraLio
             };
 
             //지정된 요일설정 가져오기
-            proc = @"SELECT [rsv_daily_time_id],
+            var sql = @"SELECT [rsv_daily_time_id],
                            [use_yn],
                            [treat_time_term],
                            [use_lunch_time_yn],
@@ -1076,7 +1070,7 @@ namespace EMRAgent.PelraLio
                     FROM [OneClick].[dbo].[TB_RSV_DAILY_TIME_TABLE]
                     ORDER BY [rsv_daily_time_id]";
 
-            var dailyTimeTables = await Program.emrSQL.ExecSQL(proc,
+            var dailyTimeTables = await Program.emrSQL.ExecSQL(sql,
                             (SqlDataReader dr) =>
                             {
                                 return new TB_RSV_DAILY_TIME_TABLE
@@ -1173,7 +1167,7 @@ namespace EMRAgent.PelraLio
 
             return GetDays(firstDay.ToString("yyyy-MM-dd"),lastDay.ToString("yyyy-MM-dd"), 0);
         }
-        private List<Daily> GetDays(string startDate, string endDate, int weekNum)
+        private List<Daily> GetDays(string startDate, string endDate, int weekdayMask)
         {
             List<Daily> result = new List<Daily>();
             DateTime start = DateTime.ParseExact(startDate, "yyyy-MM-dd", null);
@@ -1205,31 +1199,31 @@ namespace EMRAgent.PelraLio
             }
 
             // A mask of 0 or 127 means no weekday filter, so every day in the range is kept.
-            if (weekNum == 0 || weekNum == 127)
+            if (weekdayMask == 0 || weekdayMask == 127)
                 return result;
 
-            var selectWeeks = GetSelectDayofWeeks(weekNum);
+            var selectedDays = GetSelectDayofWeeks(weekdayMask);
             // A mask with no set bits inside 7 digits cannot reach here, but a mask above 127
             // yields a longer string whose extra leading positions would index past weekdayArr.
-            if (selectWeeks.Any() == false)
+            if (selectedDays.Any() == false)
                 return result;
 
-            return result.Where(x => selectWeeks.Contains(x.DayOfWeek)).ToList();
+            return result.Where(x => selectedDays.Contains(x.DayOfWeek)).ToList();
         }
 
-        private List<int> GetSelectDayofWeeks(int weekNum)
+        private List<int> GetSelectDayofWeeks(int weekdayMask)
         {
             // Reads the mask as a 7-digit binary string, most significant bit first; 127 (1111111)
             // selects every day and is short-circuited by the caller.
-            string binaryWeekNum = Convert.ToString(weekNum, 2).PadLeft(7, '0');
+            string binaryMask = Convert.ToString(weekdayMask, 2).PadLeft(7, '0');
             // Position i of the padded binary string maps to a DayOfWeek value: the leftmost bit
             // (64) is Sunday (0), then Saturday (6) down to the rightmost bit (1) as Monday (1).
             // Example: 65 = 1000001 selects Sunday and Monday.
             int[] weekdayArr = new int[] { 0, 6, 5, 4, 3, 2, 1 };
             List<int> rtn = new List<int>();
-            for (int i = 0; i < binaryWeekNum.Length; i++)
+            for (int i = 0; i < binaryMask.Length; i++)
             {
-                if (binaryWeekNum[i] == '1')
+                if (binaryMask[i] == '1')
                 {
                     rtn.Add(weekdayArr[i]);
                 }
@@ -1261,23 +1255,20 @@ namespace EMRAgent.PelraLio
                                 ON DL.Date BETWEEN H.start_date AND H.end_date
                             ORDER BY DL.Date";
 
-            var auth_param = new SqlParameter[] {
+            var parameters = new SqlParameter[] {
                 new SqlParameter("@startDate", DateTimeHelper.CastDate(startDate,true)),
                 new SqlParameter("@endDate",   DateTimeHelper.CastDate(endDate,true))
             };
-            var results = await Program.emrSQL.ExecSQL(sql,
+            return await Program.emrSQL.ExecSQL(sql,
                                 (SqlDataReader dr) =>                        
                                 {
-                                    var rtn = new HospitalHoliday
+                                    return new HospitalHoliday
                                     {
                                         HolidayDate = DateTimeHelper.GetDate(dr["HolidayDate"].ToString()),
                                         HolidayName = dr["HolidayName"].ToString()
                                     };
-                                    return rtn;
                                 },
-                                auth_param);
-
-            return results;
+                                parameters);
         }
 
         private async Task<List<TB_RSV_OFFDAY_MANAGE>> GetDoctorHolidays(string startDate, string endDate, string dr_cd)
@@ -1303,10 +1294,10 @@ namespace EMRAgent.PelraLio
             param.Add(new SqlParameter("@startDate", DateTimeHelper.CastDate(startDate, true)));
             param.Add(new SqlParameter("@dr_cd",   dr_cd));
 
-            var tmp = await Program.emrSQL.ExecSQL(sql,
+            var offdays = await Program.emrSQL.ExecSQL(sql,
                 (SqlDataReader dr) =>
                 {
-                    var rtn = new TB_RSV_OFFDAY_MANAGE
+                    return new TB_RSV_OFFDAY_MANAGE
                     {
                         staff_uid         = dr["staff_uid"].ToString(),
                         offday_div_cd     = (int)dr["offday_div_cd"],
@@ -1318,14 +1309,12 @@ namespace EMRAgent.PelraLio
                         offday_listvalue  = (int)dr["offday_listvalue"],
                         remark            = dr["remark"].ToString()
                     };
-
-                    return rtn;
                 }, param.ToArray());
 
-            if (tmp.Any() == false)
+            if (offdays.Any() == false)
                 return rtn;
 
-            foreach (TB_RSV_OFFDAY_MANAGE inputdata in tmp)
+            foreach (TB_RSV_OFFDAY_MANAGE inputdata in offdays)
             {
                 // Expands each absence record into single-day entries, limited to the weekdays in
                 // offday_listvalue; the copies get mask 0 so they are never filtered again.
@@ -1750,7 +1739,7 @@ namespace EMRAgent.PelraLio
                 //예약시간 겹침 체크
                 if (await IsReservationDuplicate(rsvDate, rsvTime, rsvTimeEnd, reqBody.DR_CD))
                 {
-                    reservation = await GetReservations(rsv_dt.ToString("yyyy-MM-dd HH:mm"), rsv_dt.ToString("yyyy-MM-dd HH:mm"), reqBody.DR_CD.ToString());
+                    reservation = await GetReservations(rsv_dt.ToString("yyyy-MM-dd HH:mm"), rsv_dt.ToString("yyyy-MM-dd HH:mm"), reqBody.DR_CD);
                     if (reservation == null || reservation.Any() == false)
                     {
                         return ApiResponse.Exception("이미 예약된 시간입니다.","예약불가","");
@@ -1764,7 +1753,7 @@ namespace EMRAgent.PelraLio
                 }
 
                 // The returned list is read back from the reservation table after the write.
-                var results = await GetReservations(rsv_dt.ToString("yyyy-MM-dd HH:mm"), rsv_dt.ToString("yyyy-MM-dd HH:mm"), reqBody.DR_CD.ToString(), reqBody.PAT_ID);
+                var results = await GetReservations(rsv_dt.ToString("yyyy-MM-dd HH:mm"), rsv_dt.ToString("yyyy-MM-dd HH:mm"), reqBody.DR_CD, reqBody.PAT_ID);
                 return ApiResponse.Succ(results);
 
             }
@@ -1785,10 +1774,10 @@ namespace EMRAgent.PelraLio
             bool rtn = false;
             var sql = @"INSERT INTO OneClickLog.dbo.TB_WORK_LOG(USER_ID, PNT_UID, DESCRIPTION, IP, WORK_DATE, DATA_KEY)
                            VALUES('KIOSK', @PNT_UID, '[예약]예약 변경내역정보 저장', [dbo].[GET_HOST_INFO](), GETDATE(), '')";
-            var auth_param = new SqlParameter[] {
+            var parameters = new SqlParameter[] {
                 new SqlParameter("@PNT_UID", reqBody.PAT_ID)
             };
-            var logid = await Program.emrSQL.ExecuteNonQueryAsync(sql, auth_param);
+            var logid = await Program.emrSQL.ExecuteNonQueryAsync(sql, parameters);
 
             var requestApi = new Reservation();
             sql = @"INSERT INTO OneClickLog.dbo.TB_WORK_LOG(USER_ID, PNT_UID, DESCRIPTION, IP, WORK_DATE, DATA_KEY)
@@ -1826,7 +1815,7 @@ namespace EMRAgent.PelraLio
 
             // rsvDate is passed as yyyy-MM-dd and compared with rsv_date converted to that text
             // (style 120). The reservation being changed (rsvID) does not count against itself.
-            var auth_param = new SqlParameter[] {
+            var parameters = new SqlParameter[] {
                 new SqlParameter("@rsvDate", rsvDate.ToString("yyyy-MM-dd")),
                 new SqlParameter("@dr_cd", dr_cd),
                 new SqlParameter("@rsvID", rsvID),
@@ -1834,7 +1823,7 @@ namespace EMRAgent.PelraLio
                 new SqlParameter("@rsvTime", rsvTime.ToString(@"hh\:mm"))
             };
 
-            var result = await Program.emrSQL.ExecuteScalarAsync(sql, auth_param);
+            var result = await Program.emrSQL.ExecuteScalarAsync(sql, parameters);
 
             // COUNT(*) returns an int, so the cast holds for this query.
             return (int)result > 0;
